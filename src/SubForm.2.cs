@@ -19,7 +19,7 @@ namespace form {
 	/// manual, save, score and catalogue screens and falls through to Update2 for any type it does
 	/// not match, and after any branch that does not return early.
 	/// </summary>
-	public class SubForm : MyFormBase {
+	public partial class SubForm : MyFormBase {
 		private bool Update1() {
 			FormManager formMan = FormManager.GetInstance();
 			// The counter wraps to 0 just before int.MaxValue, so it never goes negative.

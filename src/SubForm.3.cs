@@ -1,0 +1,241 @@
+using java.util;
+using bririlin.unity.animation;
+using bririlin.unity.ui;
+using main;
+using city;
+using game;
+using data;
+namespace form {
+	/// <summary>The fields, constants and set-up of SubForm, and the screens that Update1 and _draw hand on.</summary>
+	public partial class SubForm : MyFormBase {
+		public const int TYPE_BUILD_INFO = 20, TYPE_PURCHASE_LICENSE_LIST = 21, TYPE_PULL_POWER_UP = 22, TYPE_CROP_POWER_UP = 23;
+		public const int TYPE_REQUEST_LIST = 24, TYPE_USE_ITEM_RESIDENT_LIST = 25, TYPE_LUNCH_LIST = 26, TYPE_NEW_CROP = 27;
+		public const int TYPE_COMBINATION_DETAIL = 28, TYPE_RESIDENT_LIST = 29, TYPE_BLOCK_GROUP_LIST = 30, TYPE_NEW_LUNCH = 31;
+		public const int TYPE_EMPLOY = 32, TYPE_REQUEST_ENTRY = 33, TYPE_CROP_LIST = 34, TYPE_TOKUSANHIN_LIST = 35;
+		public const int TYPE_INVEST_LIST = 36, TYPE_CREATE_ITEM_LIST = 37, TYPE_TOUR_RESULT = 38, TYPE_REQUEST_INFO = 39;
+		public const int TYPE_CROP_INFO = 42, TYPE_ITEM_MENU = 43, TYPE_CONTEST_LIST = 44, TYPE_CONTEST_PREPARE = 45;
+		public const int TYPE_IMPROVEMENT_CROP_LIST = 46, TYPE_IMPROVEMENT_CONFIG = 47, TYPE_EQUIP_RESIDENT_LIST = 48, TYPE_EQUIPMENT_LIST = 49;
+		public const int TYPE_EVENT_LOG = 50, TYPE_FACTORY_INFO = 51, TYPE_HIDDEN_PLACE_INFO = 52, TYPE_NOTES = 53, TYPE_PRESENT = 54;
+		public const int TYPE_TO_CONTEST = 55, TYPE_USE_ELEMENT_CHIPMODEL_INFO = 56, TYPE_USE_TEMPORARY_ITEM_RESIDENT = 57;
+		public const int TYPE_CROP_RANK_UP = 58, TYPE_WEATHER = 64;
+		public const int POINT_DIV_QUANTITY = 100;
+		public const int RACE_W = 200;
+		public const int CONFIG_QUALITY = 0, CONFIG_SPEED = 1, CONFIG_BGM = 2, CONFIG_SE = 3, CONFIG_ORIENTATION = 4;
+		public static readonly string[] CONFIG_NAMES = { "画質", "速度", "BGM", "SE", "画面回転" };
+		public static readonly string[][] CONFIG_VALUE_NAMES = {
+			new string[] { "速度優先", "画質優先" }, new string[] { "高速", "普通" },
+			new string[] { "0", "5" }, new string[] { "0", "5" }, new string[] { "自動", "固定" } };
+		/// <summary>Ids of the settings' values in the system save's ints.</summary>
+		public static readonly int[] CONFIG_VALUES = { 1, 2, 3, 4, 5 };
+		public static readonly bool[] CONFIG_VALUE_REVERSE = { false, true, false, false, false };
+		public static readonly int[] CONFIG_VALUE_MAX = { 2, 2, 6, 6, 2 };
+		/// <summary>Per type: left soft label, right soft label, y offset of the catalogue footer.</summary>
+		public static readonly int[][] configData_ = new int[65][];
+		static readonly string[] MENU_NAMES = { "システム", "セーブ", "設定", "遊び方", "ハイスコア", "ゲーム終了", "つづきから",
+			"はじめから", "データ消去", "タイトルへ", "建設", "経営", "情報", "作物", "住人", "アイテム使用", "ライセンス購入",
+			"組み合わせ", "コンテスト", "依頼", "アイテム作成", "バイブル", "投資", "施設", "アイテム", "品種改良", "特産品" };
+		static readonly int[][] MENUS = new int[65][];
+		static readonly string[] TITLES = new string[65];
+		static SubForm() {
+			for(int i = 0; i < configData_.Length; i++) configData_[i] = new int[] { 0, 3, 0 };
+			configData_[0] = configData_[5] = configData_[10] = configData_[11] = new int[] { 0, 0, 0 };
+			configData_[2] = new int[] { 7, 3, 0 };
+			configData_[4] = new int[] { 11, 3, 0 };
+			configData_[15] = new int[] { 12, 3, 0 };
+			MENUS[2] = new int[] { 10, 24, 22, 11, 12, 0 };
+			MENUS[TYPE_ITEM_MENU] = new int[] { 15, 20, 16, 26 };
+			MENUS[14] = new int[] { 18, 25, 19 };
+			MENUS[3] = new int[] { 13, 23, 14, 21, 17 };
+			MENUS[4] = new int[] { 1, 2, 3, 4, 5, 9 };
+			MENUS[13] = new int[] { 6, 7, 8 };
+			TITLES[16] = "作物一覧"; TITLES[18] = "アイテム一覧"; TITLES[19] = "施設一覧"; TITLES[60] = "バイブル";
+			TITLES[TYPE_EMPLOY] = "雇用"; TITLES[TYPE_INVEST_LIST] = "投資計画"; TITLES[TYPE_CREATE_ITEM_LIST] = "アイテム作成";
+			TITLES[TYPE_PURCHASE_LICENSE_LIST] = "ライセンス購入"; TITLES[TYPE_TOKUSANHIN_LIST] = "特産品";
+			TITLES[TYPE_CONTEST_LIST] = "コンテスト"; TITLES[TYPE_IMPROVEMENT_CROP_LIST] = "品種改良";
+			TITLES[TYPE_REQUEST_LIST] = "依頼一覧"; TITLES[TYPE_REQUEST_INFO] = "依頼"; TITLES[TYPE_RESIDENT_LIST] = "住人一覧";
+			TITLES[TYPE_COMBINATION_DETAIL] = "組み合わせ"; TITLES[TYPE_CROP_INFO] = "作物情報";
+			TITLES[TYPE_USE_ELEMENT_CHIPMODEL_INFO] = "特産品開発";
+		}
+
+		public int type_, result_ = -1, dialogId_, select_, x_ = 8, y_ = 40;
+		public int value1_, value2_, value3_, frame_, frame2_, page_, pagesNum_ = 1, draw_, loopCounter_, jingle_ = -1, wait_;
+		public int textIdx_, nextIndex_ = -1, humanCharaIndex_, saveState_, scrollValue_, scrollMaximum_, buildCategory_;
+		public bool untilActiveHide_;
+		public SubForm dialog_;
+		public string text_ = string.Empty, talkArg_;
+		public string[] selectButtons_ = { "OK" }, textAry_, eventTexts_;
+		public int[] list1_, eventIds_, eventAnim_ = new int[1], menuIds_;
+		public int[][][] buildList_;
+		public Vector ary1_;
+		public TextLayout textLay_ = new TextLayout();
+		public Human human_;
+		public ChipModel chipModel_;
+		public MapChip mapchip_;
+		public CropData crop_;
+		public Resource[] resEvents_;
+
+		public SubForm(int type) : this(type, 8, 40) { }
+		public SubForm(int type, int x, int y) {
+			type_ = type;
+			x_ = x;
+			y_ = y;
+			resEvents_ = apdat_.resEvents_;
+			menuIds_ = MENUS[type < MENUS.Length ? type : 0];
+			if(type == 7) {
+				textLay_.SetText(apdat_.manualTexts_[0]);
+				textLay_.Flush();
+				eventIds_ = new int[] { 2 };
+				ary1_ = new Vector();
+				float[] xs = { 120, 220, 160 };
+				for(int i = 0; i < 3; i++) {
+					Human hu = new Human();
+					hu.x_ = xs[i];
+					hu.y_ = 110;
+					hu.body_ = hu.face_ = i;
+					ary1_.AddElement(hu);
+				}
+			} else if(type == 8) {
+				text_ = LT("セーブ中");
+			} else if(type == 15) {
+				buildList_ = new int[3][][];
+				for(int c = 0; c < 3; c++) {
+					java.util.Vector v = new java.util.Vector();
+					if(c == 0) {
+						v.AddElement(new int[] { -1, 0 });
+						v.AddElement(new int[] { -2, 0 });
+					}
+					for(int i = 0; i < apdat_.chipModels_.Length; i++) {
+						ChipModel mo = apdat_.chipModels_[i];
+						if(mo == null || mo.state_ != 1 || mo.category_ != c) continue;
+						v.AddElement(new int[] { mo.Check(TYPE_WEATHER) ? apdat_.haveChipModels_[mo.id_] : 0, i });
+					}
+					buildList_[c] = new int[v.Size()][];
+					for(int i = 0; i < v.Size(); i++) buildList_[c][i] = (int[]) v.ElementAt(i);
+				}
+				scrollMaximum_ = (buildList_[0].Length + 1) / 2 - 1;
+			}
+		}
+		public override int GetId() { return 4; }
+		public override bool Update() {
+			SetSoftLabel(AppData.softLabels_[configData_[type_][0]], AppData.softLabels_[configData_[type_][1]], null, null);
+			return Update1();
+		}
+		public override void Draw(Graphics g) {
+			draw_++;
+			_draw(g);
+		}
+		public bool IsMenu() { return type_ == 2 || type_ == TYPE_ITEM_MENU || type_ == 14 || type_ == 3 || type_ == 4 || type_ == 13; }
+		/// <summary>Talk pages and the index of the talk record that follows them (-1 ends).</summary>
+		public void SetTalk(string[] pages, int next) {
+			textAry_ = pages;
+			nextIndex_ = next;
+			textIdx_ = 0;
+			textLay_.SetText(textAry_[0]);
+		}
+		/// <summary>Starts the talk chain at record index of talks_, args replacing &lt;0&gt;, &lt;1&gt;, ...</summary>
+		public void LoadTalk(int index, string arg) {
+			string talk = AppData.talks_[index];
+			if(arg != null) talk = bririlin.unity.util.StringUtil.Replace(talk, arg);
+			string[] text = talk.Split('\t');
+			humanCharaIndex_ = int.Parse(text[0]) != -1 ? int.Parse(text[0]) : apdat_.save_.ints[8] != -1 ? apdat_.save_.ints[8] : 0;
+			talkArg_ = arg;
+			SetTalk(text[2..], int.Parse(text[1]));
+		}
+		/// <summary>Moves the cursor with up and down; returns {menu id, index} on ok, pops on back.</summary>
+		public int[] FrameMenu() {
+			if(canvas_.CheckKeyRepeat(131072)) {
+				select_ = (select_ - 1 + menuIds_.Length) % menuIds_.Length;
+			} else if(canvas_.CheckKeyRepeat(524288)) {
+				select_ = (select_ + 1) % menuIds_.Length;
+			} else if(canvas_.CheckKeyPulse(1048576)) {
+				return new int[] { menuIds_[select_], select_ };
+			} else if(apdat_.IsPushSoftLabel(3)) {
+				result_ = -1;
+				Pop();
+			}
+			return null;
+		}
+		public void DrawMenu(Graphics g, int mode) {
+			int w = mode == 0 ? TYPE_WEATHER : 96;
+			apdat_.DrawBox(g, x_, y_, x_ + w, y_ + 22 * menuIds_.Length + 2);
+			for(int i = 0; i < menuIds_.Length; i++) {
+				if(i == select_) {
+					g.SetColor(AppData.COLOR_SELECT);
+					g.DrawString("▶", x_ + 2, y_ + 22 * i + 5);
+				}
+				g.SetColor(AppData.COLOR_BLACK);
+				g.DrawString(LT(MENU_NAMES[menuIds_[i]]), x_ + 14, y_ + 22 * i + 5);
+				surface.GameView.AddTouch(g, 11, x_, y_ + 22 * i, w, 22, 131072 | i);
+			}
+		}
+		/// <summary>Shows event page page: its picture restarts and the page waits 17 frames again.</summary>
+		public void SetEvent(int page) {
+			page_ = page;
+			Resource res = resEvents_[eventIds_[page]];
+			frame_ = 0;
+			eventAnim_ = new int[] { 0 };
+		}
+		public void DrawBuildBack(Graphics g, int x, int y, int w, int h, bool select) {
+			g.SetColor(select ? AppData.COLOR_SELECT : AppData.COLOR_WHITE);
+			g.FillRect(x, y, w, h);
+		}
+		/// <summary>The screens that Update1 does not handle: they close on back.</summary>
+		private bool Update2() {
+			if(type_ < TITLES.Length && TITLES[type_] != null && apdat_.IsPushSoftLabel(3)) {
+				return Pop();
+			}
+			return true;
+		}
+		/// <summary>The number of pages of the building-info screen, as Update1 counts them.</summary>
+		private int BuildInfoPages(Building building) {
+			int max = chipModel_.Check(32768) && chipModel_.chipItems_.Length > 0 ? 3 : 2;
+			if(mapchip_ == null || !chipModel_.Check(32768) || (building != null && building.IsConstructing())) max = 1;
+			return max;
+		}
+		private void _draw2(Graphics g) {
+			if(type_ == TYPE_BUILD_INFO) {
+				int[] wnd = DrawWindow(g, 210, 150, chipModel_.name_, 4, 4, 4, WNDFLAG_BOX);
+				int x = wnd[WNDRET_BOX_LEFT] + 8, y = wnd[WNDRET_BOX_TOP] + 6;
+				Building building = mapchip_ == null ? null : mapchip_.GetBuilding();
+				g.SetColor(AppData.COLOR_BLACK);
+				if(building != null && building.IsConstructing()) {
+					g.DrawString(LT("建設中"), x, y);
+				} else if(building != null && chipModel_.type_ == 16) {
+					Human hu = building.GetHomeResident();
+					if(hu == null) {
+						g.DrawString(LT("空き家") + " " + LT("決定で雇用"), x, y);
+					} else {
+						g.DrawString(hu.GetName(), x, y);
+						string[] cmds = { LT("捕まえる"), LT("移動") };
+						for(int i = 0; i < cmds.Length; i++) {
+							g.DrawString((select_ == i ? "▶" : string.Empty) + cmds[i], x + 70 * i, y + 20);
+						}
+					}
+				} else {
+					g.DrawString((scrollValue_ + 1) + "/" + BuildInfoPages(building), wnd[WNDRET_BOX_RIGHT] - 8, y, 4);
+					if(scrollValue_ == 0) {
+						g.DrawString(LT("価格") + " " + YEN(chipModel_.price_), x, y);
+						if(building != null && chipModel_.type_ == 19) {
+							g.DrawString(bririlin.common.util.BitUtil.Check(building.flag_, 4) ? LT("稼働停止中") : LT("稼働中"), x, y + 20);
+						} else if(building != null && apdat_.ExistRequest(building)) {
+							g.DrawString(LT("依頼があります"), x, y + 20);
+						}
+					} else {
+						g.DrawString(LT("特産品開発") + " " + chipModel_.chipItemIndex_ + "/" + chipModel_.chipItems_.Length, x, y);
+					}
+				}
+			} else if(type_ < TITLES.Length && TITLES[type_] != null) {
+				int[] wnd = DrawWindow(g, 210, 180, LT(TITLES[type_]), 4, 4, 4, WNDFLAG_BOX);
+				int y = wnd[WNDRET_BOX_TOP] + 6;
+				if(crop_ != null) {
+					g.DrawString(crop_.name_, wnd[WNDRET_BOX_LEFT] + 8, y);
+				}
+				for(int i = 0; ary1_ != null && i < ary1_.Size() && crop_ == null; i++, y += 18) {
+					object o = ary1_.ElementAt(i);
+					string name = o is RequestData ? apdat_.companyData_[((RequestData) o).company_].name_ : o is InvestData ? ((InvestData) o).name_ : string.Empty;
+					g.DrawString((type_ == TYPE_REQUEST_INFO && i == select_ ? "▶" : string.Empty) + name, wnd[WNDRET_BOX_LEFT] + 8, y);
+				}
+			}
+		}
+	}
+}
