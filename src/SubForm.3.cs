@@ -121,6 +121,7 @@ namespace form {
 			return Update1();
 		}
 		public override void Draw(Graphics g) {
+			if(Active()) SetSoftLabel(AppData.softLabels_[configData_[type_][0]], AppData.softLabels_[configData_[type_][1]], null, null);
 			draw_++;
 			_draw(g);
 		}

@@ -37,8 +37,8 @@ namespace form {
 		}
 		public override bool Update() {
 			Map map = apdat_.map_;
+			SetLabels();
 			if(state_ == 0) {
-				SetSoftLabel(AppData.softLabels_[1], string.Empty, null, null);
 				int n = map.buildings_.Size();
 				if(canvas_.CheckKeyRepeat(65536) && n > 0) cursor_ = (cursor_ - 1 + n) % n;
 				if(canvas_.CheckKeyRepeat(262144) && n > 0) cursor_ = (cursor_ + 1) % n;
@@ -55,7 +55,6 @@ namespace form {
 				}
 				return true;
 			}
-			SetSoftLabel(string.Empty, AppData.softLabels_[3], null, null);
 			int size = map.chips_.Length;
 			if(canvas_.CheckKeyRepeat(65536)) cursor_ = (cursor_ - 1 + size) % size;
 			if(canvas_.CheckKeyRepeat(262144)) cursor_ = (cursor_ + 1) % size;
@@ -67,7 +66,7 @@ namespace form {
 				if((state_ == 1 || state_ == 6) && b == null) {
 					apdat_.save_.lngs[0] -= mo.price_;
 					if(mo.Check(SubForm.TYPE_WEATHER)) apdat_.haveChipModels_[mo.id_]--;
-					apdat_.Place(cursor_, mo.id_, -1);
+					apdat_.Place(cursor_, mo.id_, -1).constructWeek_ = state_ == 1 ? 2 : 0;
 				} else if(state_ == 2 && b != null) {
 					if(b.model_.Check(SubForm.TYPE_WEATHER)) apdat_.haveChipModels_[b.model_.id_]++;
 					if(b.resident_ != null) apdat_.humans_.RemoveElement(b.resident_);
@@ -92,6 +91,13 @@ namespace form {
 			}
 			return true;
 		}
+		void SetLabels() {
+			if(state_ == 0) {
+				SetSoftLabel(AppData.softLabels_[1], string.Empty, null, null);
+			} else {
+				SetSoftLabel(string.Empty, AppData.softLabels_[3], null, null);
+			}
+		}
 		/// <summary>The term is over: the score summary opens under a short wait.</summary>
 		void EndTerm() {
 			apdat_.save_.ints[9] = 1;
@@ -109,6 +115,7 @@ namespace form {
 		}
 		static readonly string[] MODES = { "", "建設", "撤去", "配置換え", "移動", "捕獲", "道路" };
 		public override void Draw(Graphics g) {
+			if(Active()) SetLabels();
 			g.SetColor(AppData.COLOR_BLACK);
 			g.DrawString(LT("第") + (apdat_.save_.ints[17] + 1) + LT("週") + " " + YEN(apdat_.save_.lngs[0]), 4, 4);
 			Building b = CursorBuilding();

@@ -121,7 +121,8 @@ namespace main {
 					break;
 				}
 			}
-			chipModels_ = lists[0].ConvertAll(o => (ChipModel) o).ToArray();
+			chipModels_ = new ChipModel[lists[0].Count];
+			foreach(ChipModel mo in lists[0]) chipModels_[mo.id_] = mo;
 			cropData_ = lists[1].ConvertAll(o => (CropData) o).ToArray();
 			characters_ = lists[2].ConvertAll(o => (Character) o).ToArray();
 			companyData_ = lists[3].ConvertAll(o => (CompanyData) o).ToArray();
