@@ -172,6 +172,7 @@ namespace form {
 		/// <summary>Shows event page page: its picture restarts and the page waits 17 frames again.</summary>
 		public void SetEvent(int page) {
 			page_ = page;
+			// A page whose picture is missing throws here, and Update1 closes the form.
 			Resource res = resEvents_[eventIds_[page]];
 			frame_ = 0;
 			eventAnim_ = new int[] { 0 };

@@ -45,7 +45,7 @@ namespace form {
 			SubForm sb = new SubForm(0);
 			sb.humanCharaIndex_ = chara;
 			sb.talkArg_ = string.IsNullOrEmpty(arg) ? null : arg;
-			sb.SetTalk(new string[] { text }, -1);
+			sb.SetTalk(new string[] { sb.talkArg_ == null ? text : bririlin.unity.util.StringUtil.Replace(text, arg) }, -1);
 			return sb;
 		}
 		public void SetSoftLabel(string left, string right, string a, string b) {
