@@ -14,7 +14,7 @@ public class MenuTests {
 		h.MainMenu();
 		Assert.Equal(2, h.Top.type_);
 		// Entries, area, popularity, appeal, residents, insects, fields, water, company, boom.
-		foreach(string s in new[] { "建設", "アイテム", "経営", "情報", "システム", "6", "ﾍｸﾀｰﾙ", "20", "10",
+		foreach(string s in new[] { "建設", "アイテム", "経営", "情報", "システム", "7", "ﾍｸﾀｰﾙ", "21", "10",
 			"1人", "0匹", "1個", "60%", "みどり農協", "40", "キャベツﾌﾞｰﾑ到来" })
 			Assert.Contains(s, h.App.GetTexts());
 		// "投資" is the entry and the label of the investment gauge.
