@@ -100,7 +100,7 @@ public class MenuTests {
 			h.Key(SOFT2);
 		}
 		h.Data.contestOperation_ = new object();
-		h.Data.requestData_[0].state_ = 0;
+		foreach(RequestData rd in h.Data.requestData_) rd.state_ = 0;
 		h.MainMenu();
 		h.Key(DOWN, DOWN, DOWN, OK, OK, OK);
 		Assert.True(h.Shows("コンテストの開催中です。"));

@@ -138,7 +138,7 @@ public class ScreenTests {
 		h.Start();
 		Assert.Equal(9540, h.Data.GetHighScore());
 		Assert.Equal("ミノル", h.Data.sysSave_.strs[0]);
-		Assert.Equal(2, h.Data.sysSave_.bins[8][0]);
+		Assert.Equal(6, h.Data.sysSave_.bins[8][0]);
 	}
 
 	[Fact]
@@ -156,7 +156,7 @@ public class ScreenTests {
 		Assert.Equal(9540, s.lngs[0]);
 		Assert.Equal(24, s.ints[12]);
 		// Stock of crop 0 is 240 -> 240 * 25 / 100 = 60; the limited models 1 and 8 with their counts.
-		Assert.Equal(new sbyte[] { 0, 0, 0, 60, 0, 1, 0, 0 }, s.bins[0]);
+		Assert.Equal(new sbyte[] { 0, 0, 0, 60, 0, 1, 0, 0, 0, 2, 0, 0, 0, 3, 0, 0, 0, 4, 0, 0, 0, 5, 0, 0 }, s.bins[0]);
 		Assert.Equal(new sbyte[] { 0, 1, 0, 2, 0, 8, 0, 0 }, s.bins[1]);
 		Assert.Equal(new sbyte[] { 1, 0, 1, -1, -1, -1, -1 }, s.bins[7]);
 	}
@@ -310,23 +310,22 @@ public class ScreenTests {
 		using Harness h = new Harness();
 		h.NewGame();
 		// The robot house: no robot can be employed.
-		h.Key(LEFT, OK);
+		h.Key(LEFT, LEFT, OK);
 		Assert.True(h.Shows("空き家"));
 		h.Key(OK);
 		Assert.True(h.Shows("雇用できる人がいません。"));
-		// 加工所 develops, but has nothing to develop.
-		h.Key(OK, SOFT2, LEFT, OK);
+		// 倉庫 develops, but has nothing to develop.
+		h.Key(OK, SOFT2, RIGHT, OK);
 		Assert.True(h.Shows("1/2"));
 		h.Key(OK);
 		Assert.True(h.Shows("開発できる特産品が"));
-		// Given a chip item (no model in the data has one), ok opens the development screen.
-		h.Data.chipModels_[11].chipItems_ = new[] { 0 };
-		h.Key(OK, OK);
+		// 加工所 has a chip item: ok opens the development screen.
+		h.Key(OK, SOFT2, LEFT, LEFT, OK, OK);
 		Assert.Equal(SubForm.TYPE_USE_ELEMENT_CHIPMODEL_INFO, h.Top.type_);
 		// The house cannot move while its crop is being improved; catching empties it.
 		Building house = h.Data.map_.chips_[0].GetBuilding();
 		h.Data.improvement_ = new Improvement { building_ = house };
-		h.Key(SOFT2, SOFT2, RIGHT, RIGHT, OK, RIGHT, OK);
+		h.Key(SOFT2, SOFT2, RIGHT, RIGHT, RIGHT, OK, RIGHT, OK);
 		Assert.True(h.Shows("品種改良中のため"));
 		h.Key(OK, LEFT, OK, OK);
 		Assert.Null(house.GetHomeResident());
