@@ -15,14 +15,12 @@ namespace bririlin.unity.ui {
 		private static readonly Font font_ = new Font();
 		public static int GetColorOfRGB(int r, int g, int b) { return (r & 255) << 16 | (g & 255) << 8 | (b & 255); }
 		public Font GetFont(object spec) { return font_; }
-		public int GetColor() { return color_; }
 		public void SetColor(int c) { color_ = c; }
 		public void SetColor(int r, int g, int b) { color_ = GetColorOfRGB(r, g, b); }
 		public int GetOriginX() { return originX_; }
 		public int GetOriginY() { return originY_; }
 		public void SetOrigin(int x, int y) { originX_ = x; originY_ = y; }
 		public void SetClip(int x, int y, int w, int h) { clip_ = new int[] { x, y, w, h }; }
-		public int[] GetClip() { return clip_; }
 		public void ClearClip() { clip_ = null; }
 		public void SetRenderMode(int mode, int alpha, int value) { }
 		public void PushMatrix(Matrix m) { }

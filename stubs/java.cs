@@ -21,7 +21,6 @@ namespace java.util {
 		public void AddElement(object o) { list_.Add(o); }
 		public int IndexOf(object o) { return list_.IndexOf(o); }
 		public bool RemoveElement(object o) { return list_.Remove(o); }
-		public void RemoveAllElements() { list_.Clear(); }
 	}
 }
 namespace java.io {
