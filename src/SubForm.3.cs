@@ -112,7 +112,6 @@ namespace form {
 					buildList_[c] = new int[v.Size()][];
 					for(int i = 0; i < v.Size(); i++) buildList_[c][i] = (int[]) v.ElementAt(i);
 				}
-				scrollMaximum_ = (buildList_[0].Length + 1) / 2 - 1;
 			}
 		}
 		public override int GetId() { return 4; }
