@@ -1,6 +1,7 @@
 // The host: the game engine's part, done by a console. Each line of standard input is one frame
 // (left, right, up, down, ok, soft1, soft2, or "wait N" for N frames with no key); after each line
-// the text that the frame drew is printed, then the two soft-key labels.
+// the text that the frame drew is printed, then the url that it opened, if any, then the two
+// soft-key labels.
 using System;
 using System.IO;
 using bririlin.unity.ui;
@@ -24,6 +25,8 @@ while(running && (line = Console.ReadLine()) != null) {
 	}
 	Console.WriteLine("> " + line.Trim());
 	foreach(string text in app.GetTexts()) Console.WriteLine(text);
+	if(Canvas.lastUrl_ != null) Console.WriteLine("(browser: " + Canvas.lastUrl_ + ")");
+	Canvas.lastUrl_ = null;
 	Console.WriteLine("[" + app.canvas_.softLabel_[0] + " | " + app.canvas_.softLabel_[1] + "]");
 }
 Console.WriteLine(running ? "(end of input)" : "(no form left: quit)");

@@ -180,10 +180,11 @@ public class MenuTests {
 		h.Key(OK, OK, OK, OK, OK, OK, OK, 0, 0, LEFT, DOWN, DOWN, OK);
 		Assert.Equal(12, h.Top.type_);
 		Assert.True(h.Shows("研究所は正式版で"));
+		// いいえ is the default; left picks はい.
 		Canvas.lastUrl_ = null;
-		h.Key(RIGHT, OK);
+		h.Key(OK);
 		Assert.Null(Canvas.lastUrl_);
-		h.Key(OK, OK);
+		h.Key(OK, LEFT, OK);
 		Assert.Equal(GameDefines.URL_SITE, Canvas.lastUrl_);
 		Assert.Equal(15, h.Top.type_);
 	}

@@ -38,6 +38,8 @@ public class ScreenTests {
 		// 画質 to 画質優先, BGM 0 back to 5, 画面回転 fixed to auto (-1), then fixed again (orientation 1).
 		h.Key(RIGHT, DOWN, DOWN, LEFT, DOWN, DOWN, RIGHT);
 		Assert.Equal(-1, h.Data.sysSave_.ints[5]);
+		// The Lite version's note on the orientation row.
+		Assert.True(h.Shows("横画面モードは") && h.Shows("正式版でご利用頂けます!!"));
 		h.Key(RIGHT, SOFT2);
 		Assert.Null(h.Top);
 		h.Start();
@@ -256,7 +258,7 @@ public class ScreenTests {
 		// 研究所: none on hand, a company's, so event 99 offers the site.
 		h.Key(OK, RIGHT, OK);
 		Assert.True(h.Shows("研究所は正式版で"));
-		h.Key(OK);
+		h.Key(LEFT, OK);
 		Assert.Equal(GameDefines.URL_SITE, Canvas.lastUrl_);
 		// 花壇: two on hand; the build tip comes only the first time.
 		h.Key(RIGHT, DOWN, RIGHT, OK, OK);

@@ -28,7 +28,7 @@ namespace form {
 		}
 		public override void Draw(Graphics g) {
 			g.SetColor(AppData.COLOR_BLACK);
-			g.DrawString(LT("大空ﾍｸﾀｰﾙ農園") + " " + (bririlin.common.cfg.Config.TRIAL_VERSION ? LT("Lite版") : string.Empty), 120, 80, 2);
+			g.DrawString(bririlin.common.cfg.Config.TRIAL_VERSION ? LT("Lite版") : string.Empty, 120, 80, 2);
 			if(Active()) SetSoftLabel(string.Empty, string.Empty, null, null);
 			if(Active()) g.DrawString(LT("決定キーでスタート"), 120, 200, 2);
 		}

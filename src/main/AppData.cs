@@ -241,6 +241,7 @@ namespace main {
 					sb = new SubForm(12);
 					sb.text_ = ev[3];
 					sb.selectButtons_ = MyFormBase.BUTTONSTR_HAI_IIE;
+					sb.select_ = 1;
 					sb.dialogId_ = pending_[i];
 				}
 				FormManager.GetInstance().Push(sb);
