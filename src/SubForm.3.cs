@@ -180,9 +180,46 @@ namespace form {
 			g.SetColor(select ? AppData.COLOR_SELECT : AppData.COLOR_WHITE);
 			g.FillRect(x, y, w, h);
 		}
-		/// <summary>The screens that Update1 does not handle: they close on back.</summary>
+		/// <summary>The entries of a list screen: the objects that ok acts on, or the names to show.</summary>
+		private Vector Entries() {
+			if(ary1_ != null) return ary1_;
+			if(type_ == TYPE_EMPLOY) return mapchip_.GetModel().Check(268435456) ? apdat_.GetEmployRobotList() : apdat_.GetEmployCharacterList();
+			Vector v = new Vector();
+			if(type_ == 16 || type_ == TYPE_IMPROVEMENT_CROP_LIST) foreach(CropData c in apdat_.cropData_) v.AddElement(c.name_);
+			if(type_ == 18) foreach(int i in list1_) v.AddElement(apdat_.itemData_[i].name_);
+			for(int i = 0; type_ == 19 && i < apdat_.map_.buildings_.Size(); i++) v.AddElement(((Building) apdat_.map_.buildings_.ElementAt(i)).model_.name_);
+			for(int i = 0; type_ == TYPE_RESIDENT_LIST && i < apdat_.humans_.Size(); i++) {
+				Human hu = (Human) apdat_.humans_.ElementAt(i);
+				if(hu.type_ == 0) v.AddElement(hu.GetName());
+			}
+			if(type_ == 60) foreach(BibleData b in apdat_.bibleData_) v.AddElement(b.name_);
+			if(type_ == TYPE_COMBINATION_DETAIL) foreach(Combination c in apdat_.combinations_) if(c.state_ == 1) v.AddElement(c.name_);
+			if(type_ == TYPE_CREATE_ITEM_LIST) foreach(ItemData it in apdat_.itemData_) if(it.createOk_) v.AddElement(it.name_);
+			if(type_ == TYPE_REQUEST_LIST) foreach(RequestData rd in apdat_.requestData_) if(rd != null && rd.state_ == 1) v.AddElement(rd);
+			return v;
+		}
+		/// <summary>The screens that Update1 does not handle: up and down move over the entries, ok employs,
+		/// invests or develops, back closes.</summary>
 		private bool Update2() {
-			if(type_ < TITLES.Length && TITLES[type_] != null && apdat_.IsPushSoftLabel(3)) {
+			if(type_ >= TITLES.Length || TITLES[type_] == null) return true;
+			Vector v = Entries();
+			if(canvas_.CheckKeyRepeat(131072) && v.Size() > 0) {
+				select_ = (select_ - 1 + v.Size()) % v.Size();
+			} else if(canvas_.CheckKeyRepeat(524288) && v.Size() > 0) {
+				select_ = (select_ + 1) % v.Size();
+			} else if(canvas_.CheckKeyPulse(1048576) && type_ == TYPE_EMPLOY) {
+				apdat_.Employ(mapchip_.GetBuilding(), (Character) v.ElementAt(select_));
+				result_ = select_;
+				return Pop();
+			} else if(canvas_.CheckKeyPulse(1048576) && type_ == TYPE_INVEST_LIST) {
+				InvestData inv = (InvestData) v.ElementAt(select_);
+				inv.state_ = 2;
+				inv.restWeek_ = inv.week_;
+				return Pop();
+			} else if(canvas_.CheckKeyPulse(1048576) && type_ == TYPE_USE_ELEMENT_CHIPMODEL_INFO) {
+				chipModel_.chipItemIndex_++;
+				return Pop();
+			} else if(apdat_.IsPushSoftLabel(3)) {
 				return Pop();
 			}
 			return true;
@@ -230,11 +267,15 @@ namespace form {
 				int y = wnd[WNDRET_BOX_TOP] + 6;
 				if(crop_ != null) {
 					g.DrawString(crop_.name_, wnd[WNDRET_BOX_LEFT] + 8, y);
+				} else if(type_ == TYPE_USE_ELEMENT_CHIPMODEL_INFO) {
+					g.DrawString(chipModel_.name_ + " " + chipModel_.chipItemIndex_ + "/" + chipModel_.chipItems_.Length, wnd[WNDRET_BOX_LEFT] + 8, y);
 				}
-				for(int i = 0; ary1_ != null && i < ary1_.Size() && crop_ == null; i++, y += 18) {
-					object o = ary1_.ElementAt(i);
-					string name = o is RequestData ? apdat_.companyData_[((RequestData) o).company_].name_ : o is InvestData ? ((InvestData) o).name_ : string.Empty;
-					g.DrawString((type_ == TYPE_REQUEST_INFO && i == select_ ? "▶" : string.Empty) + name, wnd[WNDRET_BOX_LEFT] + 8, y);
+				Vector v = Entries();
+				for(int i = 0; i < v.Size() && crop_ == null; i++, y += 18) {
+					object o = v.ElementAt(i);
+					string name = o is RequestData ? apdat_.companyData_[((RequestData) o).company_].name_ : o is InvestData ? ((InvestData) o).name_
+						: o is Character ? ((Character) o).name_ : (string) o;
+					g.DrawString((i == select_ ? "▶" : string.Empty) + name, wnd[WNDRET_BOX_LEFT] + 8, y);
 				}
 			}
 		}

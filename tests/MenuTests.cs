@@ -29,8 +29,11 @@ public class MenuTests {
 		}
 		h.Key(UP, UP, UP, OK);
 		Assert.Equal(SubForm.TYPE_INVEST_LIST, h.Top.type_);
-		Assert.True(h.Shows("品種研究"));
-		h.Key(SOFT2);
+		Assert.True(h.Shows("▶品種研究"));
+		// ok puts it under way and closes the list.
+		h.Key(OK);
+		Assert.Equal(2, h.Data.investData_[1].state_);
+		Assert.Null(h.Top);
 		// The catalogue, first with its event talk, then alone.
 		h.MainMenu();
 		h.Key(OK);
@@ -48,8 +51,7 @@ public class MenuTests {
 		Assert.True(h.Shows("ゲームセーブ完了"));
 		Assert.True(File.Exists(Path.Combine(h.Dir, "save.dat")));
 		h.Key(OK);
-		// With nothing to invest in, a dialog; the menu is already closed.
-		h.Data.investData_ = new InvestData[0];
+		// With nothing left to invest in, a dialog; the menu is already closed.
 		h.Key(SOFT2);
 		h.MainMenu();
 		h.Key(DOWN, DOWN, OK);
@@ -115,12 +117,21 @@ public class MenuTests {
 		using Harness h = new Harness();
 		h.NewGame();
 		int[] types = { 16, 19, SubForm.TYPE_RESIDENT_LIST, 60, SubForm.TYPE_COMBINATION_DETAIL };
+		string[] first = { "▶キャベツ", "▶民家", "▶ノブオ", "▶土の巻", "▶春野菜" };
 		for(int i = 0; i < 5; i++) {
 			h.MainMenu();
 			h.Key(DOWN, DOWN, DOWN, DOWN, OK);
 			for(int j = 0; j < i; j++) h.Key(DOWN);
 			h.Key(OK);
 			Assert.Equal(types[i], h.Top.type_);
+			Assert.True(h.Shows(first[i]));
+			if(i == 0) {
+				Assert.True(h.Shows("スイカ"));
+				h.Key(DOWN);
+				Assert.True(h.Shows("▶トマト"));
+			}
+			// Only the found combinations.
+			Assert.False(h.Shows("夏野菜"));
 			h.Key(SOFT2);
 		}
 		h.Data.save_.ints[SubForm.TYPE_PURCHASE_LICENSE_LIST] = 2;

@@ -305,6 +305,16 @@ public class ScreenTests {
 		h.Key(OK);
 		Assert.Equal(SubForm.TYPE_REQUEST_INFO, h.Top.type_);
 		Assert.True(h.Shows("▶みどり農協"));
+		// 加工所 develops its one item; page 2 of its info counts it.
+		h.Key(SOFT2, RIGHT, RIGHT, OK, OK);
+		Assert.True(h.Shows("加工所 0/1"));
+		h.Key(OK, DOWN);
+		Assert.True(h.Shows("特産品開発 1/1"));
+		// Catching ノブオ empties the house, which then employs ハナコ.
+		h.Key(SOFT2, LEFT, LEFT, LEFT, LEFT, OK, OK, OK, OK, OK);
+		Assert.True(h.Shows("雇用") && h.Shows("▶ハナコ"));
+		h.Key(OK, 0, OK);
+		Assert.True(h.Shows("ハナコ") && h.Shows("▶捕まえる"));
 	}
 
 	[Fact]
@@ -316,25 +326,23 @@ public class ScreenTests {
 		Assert.True(h.Shows("空き家"));
 		h.Key(OK);
 		Assert.True(h.Shows("雇用できる人がいません。"));
+		// Once ロボ can be, it lists robots alone; back keeps the info, employing closes it.
+		h.Data.characters_[3].flag_ = 5;
+		h.Key(OK, OK);
+		Assert.True(h.Shows("▶ロボ") && !h.Shows("ハナコ"));
+		h.Key(SOFT2, 0);
+		Assert.Equal(SubForm.TYPE_BUILD_INFO, h.Top.type_);
+		h.Key(OK, OK, 0);
+		Assert.Null(h.Top);
+		Assert.Equal("ロボ", h.Data.map_.chips_[10].GetBuilding().GetHomeResident().GetName());
 		// 倉庫 develops, but has nothing to develop.
-		h.Key(OK, SOFT2, RIGHT, OK);
+		h.Key(RIGHT, OK);
 		Assert.True(h.Shows("1/2"));
 		h.Key(OK);
 		Assert.True(h.Shows("開発できる特産品が"));
-		// 加工所 has a chip item: ok opens the development screen.
-		h.Key(OK, SOFT2, LEFT, LEFT, OK, OK);
-		Assert.Equal(SubForm.TYPE_USE_ELEMENT_CHIPMODEL_INFO, h.Top.type_);
-		// The house cannot move while its crop is being improved; catching empties it.
-		Building house = h.Data.map_.chips_[0].GetBuilding();
-		h.Data.improvement_ = new Improvement { building_ = house };
-		h.Key(SOFT2, SOFT2, RIGHT, RIGHT, RIGHT, OK, RIGHT, OK);
+		// The house cannot move while its crop is being improved.
+		h.Data.improvement_ = new Improvement { building_ = h.Data.map_.chips_[0].GetBuilding() };
+		h.Key(OK, SOFT2, RIGHT, OK, RIGHT, OK);
 		Assert.True(h.Shows("品種改良中のため"));
-		h.Key(OK, LEFT, OK, OK);
-		Assert.Null(house.GetHomeResident());
-		// The empty house employs ハナコ.
-		h.Key(OK, OK);
-		Assert.Equal(SubForm.TYPE_EMPLOY, h.Top.type_);
-		h.Key(SOFT2, 0);
-		Assert.Equal(SubForm.TYPE_BUILD_INFO, h.Top.type_);
 	}
 }

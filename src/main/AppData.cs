@@ -147,12 +147,14 @@ namespace main {
 		/// <summary>Places model on chip, with the character chara living in it when chara is not -1.</summary>
 		public Building Place(int chip, int model, int chara) {
 			Building b = map_.Place(chipModels_[model], chip);
-			if(chara != -1) {
-				Human hu = new Human { character_ = characters_[chara], home_ = b };
-				b.resident_ = hu;
-				humans_.AddElement(hu);
-			}
+			if(chara != -1) Employ(b, characters_[chara]);
 			return b;
+		}
+		/// <summary>Makes the character the resident of the building.</summary>
+		public void Employ(Building b, Character chara) {
+			Human hu = new Human { character_ = chara, home_ = b };
+			b.resident_ = hu;
+			humans_.AddElement(hu);
 		}
 		public bool HasSave() { return File.Exists(SavePath()); }
 		/// <summary>Loads the save over a new game; false when there is none.</summary>
