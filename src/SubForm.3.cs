@@ -194,12 +194,13 @@ namespace form {
 			}
 			if(type_ == 60) foreach(BibleData b in apdat_.bibleData_) v.AddElement(b.name_);
 			if(type_ == TYPE_COMBINATION_DETAIL) foreach(Combination c in apdat_.combinations_) if(c.state_ == 1) v.AddElement(c.name_);
-			if(type_ == TYPE_CREATE_ITEM_LIST) foreach(ItemData it in apdat_.itemData_) if(it.createOk_) v.AddElement(it.name_);
+			if(type_ == TYPE_CREATE_ITEM_LIST) foreach(ItemData it in apdat_.itemData_) if(it.createOk_) v.AddElement(it);
+			if(type_ == TYPE_TOKUSANHIN_LIST) foreach(ChipModel mo in apdat_.chipModels_) for(int i = 0; i < mo.chipItemIndex_; i++) v.AddElement(apdat_.itemData_[mo.chipItems_[i]].name_);
 			if(type_ == TYPE_REQUEST_LIST) foreach(RequestData rd in apdat_.requestData_) if(rd != null && rd.state_ == 1) v.AddElement(rd);
 			return v;
 		}
 		/// <summary>The screens that Update1 does not handle: up and down move over the entries, ok employs,
-		/// invests or develops, back closes.</summary>
+		/// invests, makes an item or develops, back closes.</summary>
 		private bool Update2() {
 			if(type_ >= TITLES.Length || TITLES[type_] == null) return true;
 			Vector v = Entries();
@@ -215,6 +216,9 @@ namespace form {
 				InvestData inv = (InvestData) v.ElementAt(select_);
 				inv.state_ = 2;
 				inv.restWeek_ = inv.week_;
+				return Pop();
+			} else if(canvas_.CheckKeyPulse(1048576) && type_ == TYPE_CREATE_ITEM_LIST) {
+				((ItemData) v.ElementAt(select_)).num_++;
 				return Pop();
 			} else if(canvas_.CheckKeyPulse(1048576) && type_ == TYPE_USE_ELEMENT_CHIPMODEL_INFO) {
 				chipModel_.chipItemIndex_++;
@@ -274,7 +278,7 @@ namespace form {
 				for(int i = 0; i < v.Size() && crop_ == null; i++, y += 18) {
 					object o = v.ElementAt(i);
 					string name = o is RequestData ? apdat_.companyData_[((RequestData) o).company_].name_ : o is InvestData ? ((InvestData) o).name_
-						: o is Character ? ((Character) o).name_ : (string) o;
+						: o is Character ? ((Character) o).name_ : o is ItemData ? ((ItemData) o).name_ : (string) o;
 					g.DrawString((i == select_ ? "▶" : string.Empty) + name, wnd[WNDRET_BOX_LEFT] + 8, y);
 				}
 			}

@@ -74,17 +74,22 @@ public class MenuTests {
 			h.Key(SOFT2);
 			Assert.Null(h.Top);
 		}
-		h.Data.itemData_[0].num_ = 1;
-		h.MainMenu();
-		h.Key(DOWN, OK, OK);
-		Assert.Equal(18, h.Top.type_);
-		Assert.True(h.Shows("アイテム一覧"));
-		h.Key(SOFT2);
-		h.Data.itemData_[0].num_ = 0;
 		h.MainMenu();
 		h.Key(DOWN, OK, OK);
 		Assert.Equal(5, h.Top.type_);
 		Assert.True(h.Shows("アイテムがありません。"));
+		for(int i = 0; i < 2; i++) {
+			h.Wait(17);
+			h.Key(OK);
+		}
+		// Back on the item menu, アイテム作成 makes 肥料, which アイテム使用 then lists.
+		Assert.Equal(SubForm.TYPE_ITEM_MENU, h.Top.type_);
+		h.Key(DOWN, OK, OK);
+		Assert.Null(h.Top);
+		h.MainMenu();
+		h.Key(DOWN, OK, OK);
+		Assert.Equal(18, h.Top.type_);
+		Assert.True(h.Shows("アイテム一覧") && h.Shows("▶肥料"));
 	}
 
 	[Fact]

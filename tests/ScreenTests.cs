@@ -310,6 +310,11 @@ public class ScreenTests {
 		Assert.True(h.Shows("加工所 0/1"));
 		h.Key(OK, DOWN);
 		Assert.True(h.Shows("特産品開発 1/1"));
+		h.Key(SOFT2);
+		h.MainMenu();
+		h.Key(DOWN, OK, DOWN, DOWN, DOWN, OK);
+		Assert.True(h.Shows("特産品") && h.Shows("▶肥料"));
+		h.Key(SOFT2);
 		// Catching ノブオ empties the house, which then employs ハナコ.
 		h.Key(SOFT2, LEFT, LEFT, LEFT, LEFT, OK, OK, OK, OK, OK);
 		Assert.True(h.Shows("雇用") && h.Shows("▶ハナコ"));
