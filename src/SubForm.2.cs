@@ -979,7 +979,7 @@ namespace form {
 								return Push(sb);
 							} else if(max > 2 && chipModel_.chipItemIndex_ >= chipModel_.chipItems_.Length) {
 								return Pop();
-							} else if(chipModel_.Check(32768) && BitUtil.Check(apdat_.save_.ints[6], 16)) {
+							} else if(chipModel_.Check(32768)) {
 								if(!BitUtil.Check(apdat_.save_.ints[6], 16)) {
 									return Push(MakeDialog(LT("現在開発できません。")));
 								}

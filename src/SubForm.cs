@@ -388,7 +388,7 @@ namespace form {
           nn = 0;
           for (; nn < eventAnim_.Length; nn++) {
             int idx1 = pos1[0];
-            int idx2 = pos1[0];
+            int idx2 = pos2[0];
             if (eventAnim_[nn] >= 0) {
               if (pos1.Length > eventAnim_[nn] / 2) {
                 idx1 = pos1[eventAnim_[nn] / 2];
@@ -413,7 +413,7 @@ namespace form {
         } else if (eventId == 1) {
           apdat_.resCom_.seb[TYPE_EQUIP_RESIDENT_LIST].DrawFrame(
             g, 29, y + 2, apdat_.resCom_.img,
-            frame_ % apdat_.resCom_.seb[TYPE_CROP_RANK_UP].GetMaxFrame(), -1);
+            frame_ % apdat_.resCom_.seb[TYPE_EQUIP_RESIDENT_LIST].GetMaxFrame(), -1);
         }
         if (frame_ >= 17) {
           apdat_.resCom_.seb[8].Draw(g, 28 + 175,
