@@ -1,6 +1,6 @@
 namespace form {
   public partial class SubForm : MyFormBase {
-    private void _draw(bririlin.unity.ui.Graphics g) {
+    private void DrawScreen(bririlin.unity.ui.Graphics g) {
       bool isinvest = false;
       if (apdat_.save_ != null) {
         isinvest = !(apdat_.save_.ints[10] == 0);
@@ -1072,7 +1072,7 @@ namespace form {
         g = apdat_.EndTempRender(g, 22);
         g.SetOrigin(saveOriginX, saveOriginY);
       } else {
-        _draw2(g);
+        DrawOtherScreens(g);
       }
     }
   }

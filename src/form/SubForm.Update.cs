@@ -15,12 +15,12 @@ using game;
 using data;
 namespace form {	
 	/// <summary>
-	/// Screen type chosen by type_; Update1 handles the menu, dialog, talk, event, settings,
-	/// manual, save, score and catalogue screens and falls through to Update2 for any type it does
-	/// not match, and after any branch that does not return early.
+	/// Screen type chosen by type_; UpdateScreen handles the menu, dialog, talk, event, settings,
+	/// manual, save, score and catalogue screens and falls through to UpdateOtherScreens for any
+	/// type it does not match, and after any branch that does not return early.
 	/// </summary>
 	public partial class SubForm : MyFormBase {
-		private bool Update1() {
+		private bool UpdateScreen() {
 			FormManager formMan = FormManager.GetInstance();
 			// The counter wraps to 0 just before int.MaxValue, so it never goes negative.
 			loopCounter_ = (loopCounter_ + 1) % int.MaxValue;
@@ -998,7 +998,7 @@ namespace form {
 					}
 				}
 			}
-			return Update2();
+			return UpdateOtherScreens();
 		}
 	}
 }

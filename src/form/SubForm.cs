@@ -6,7 +6,7 @@ using city;
 using game;
 using data;
 namespace form {
-	/// <summary>The fields, constants and set-up of SubForm, and the screens that Update1 and _draw hand on.</summary>
+	/// <summary>The fields, constants and set-up of SubForm, and the screens that UpdateScreen and DrawScreen hand on.</summary>
 	public partial class SubForm : MyFormBase {
 		public const int TYPE_BUILD_INFO = 20, TYPE_PURCHASE_LICENSE_LIST = 21, TYPE_PULL_POWER_UP = 22, TYPE_CROP_POWER_UP = 23;
 		public const int TYPE_REQUEST_LIST = 24, TYPE_USE_ITEM_RESIDENT_LIST = 25, TYPE_LUNCH_LIST = 26, TYPE_NEW_CROP = 27;
@@ -117,12 +117,12 @@ namespace form {
 		public override int GetId() { return 4; }
 		public override bool Update() {
 			SetSoftLabel(AppData.softLabels_[configData_[type_][0]], AppData.softLabels_[configData_[type_][1]], null, null);
-			return Update1();
+			return UpdateScreen();
 		}
 		public override void Draw(Graphics g) {
 			if(Active()) SetSoftLabel(AppData.softLabels_[configData_[type_][0]], AppData.softLabels_[configData_[type_][1]], null, null);
 			draw_++;
-			_draw(g);
+			DrawScreen(g);
 		}
 		public bool IsMenu() { return type_ == 2 || type_ == TYPE_ITEM_MENU || type_ == 14 || type_ == 3 || type_ == 4 || type_ == 13; }
 		/// <summary>Talk pages and the index of the talk record that follows them (-1 ends).</summary>
@@ -171,7 +171,7 @@ namespace form {
 		/// <summary>Shows event page page: its picture restarts and the page waits 17 frames again.</summary>
 		public void SetEvent(int page) {
 			page_ = page;
-			// A page whose picture is missing throws here, and Update1 closes the form.
+			// A page whose picture is missing throws here, and UpdateScreen closes the form.
 			Resource res = resEvents_[eventIds_[page]];
 			frame_ = 0;
 			eventAnim_ = new int[] { 0 };
@@ -199,9 +199,9 @@ namespace form {
 			if(type_ == TYPE_REQUEST_LIST) foreach(RequestData rd in apdat_.requestData_) if(rd != null && rd.state_ == 1) v.AddElement(rd);
 			return v;
 		}
-		/// <summary>The screens that Update1 does not handle: up and down move over the entries, ok employs,
+		/// <summary>The screens that UpdateScreen does not handle: up and down move over the entries, ok employs,
 		/// invests, makes an item or develops, back closes.</summary>
-		private bool Update2() {
+		private bool UpdateOtherScreens() {
 			if(type_ >= TITLES.Length || TITLES[type_] == null) return true;
 			Vector v = Entries();
 			if(canvas_.CheckKeyRepeat(131072) && v.Size() > 0) {
@@ -228,13 +228,13 @@ namespace form {
 			}
 			return true;
 		}
-		/// <summary>The number of pages of the building-info screen, as Update1 counts them.</summary>
+		/// <summary>The number of pages of the building-info screen, as UpdateScreen counts them.</summary>
 		private int BuildInfoPages(Building building) {
 			int max = chipModel_.Check(32768) && chipModel_.chipItems_.Length > 0 ? 3 : 2;
 			if(mapchip_ == null || !chipModel_.Check(32768) || (building != null && building.IsConstructing())) max = 1;
 			return max;
 		}
-		private void _draw2(Graphics g) {
+		private void DrawOtherScreens(Graphics g) {
 			if(type_ == TYPE_BUILD_INFO) {
 				int[] wnd = DrawWindow(g, 210, 150, chipModel_.name_, 4, 4, 4, WNDFLAG_BOX);
 				int x = wnd[WNDRET_BOX_LEFT] + 8, y = wnd[WNDRET_BOX_TOP] + 6;
