@@ -139,7 +139,7 @@ public class MenuTests {
 			Assert.False(h.Shows("夏野菜"));
 			h.Key(SOFT2);
 		}
-		h.Data.save_.ints[SubForm.TYPE_PURCHASE_LICENSE_LIST] = 2;
+		h.Data.save_.ints[21] = 2;
 		h.MainMenu();
 		h.Key(DOWN, DOWN, DOWN, DOWN, OK, UP, UP, OK);
 		Assert.True(h.Shows("バイブルがありません"));

@@ -65,10 +65,10 @@ namespace form {
 				ChipModel mo = apdat_.chipModels_[buildModel_];
 				if((state_ == 1 || state_ == 6) && b == null) {
 					apdat_.save_.lngs[0] -= mo.price_;
-					if(mo.Check(SubForm.TYPE_WEATHER)) apdat_.haveChipModels_[mo.id_]--;
+					if(mo.Check(64)) apdat_.haveChipModels_[mo.id_]--;
 					apdat_.Place(cursor_, mo.id_, -1).constructWeek_ = state_ == 1 ? 2 : 0;
 				} else if(state_ == 2 && b != null) {
-					if(b.model_.Check(SubForm.TYPE_WEATHER)) apdat_.haveChipModels_[b.model_.id_]++;
+					if(b.model_.Check(64)) apdat_.haveChipModels_[b.model_.id_]++;
 					if(b.resident_ != null) apdat_.humans_.RemoveElement(b.resident_);
 					map.Remove(b);
 				} else if(state_ == 3 && b != null) {

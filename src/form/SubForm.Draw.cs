@@ -31,8 +31,8 @@ namespace form {
         apdat_.DrawBox(g, 26, 90, 213, 148);
         bririlin.unity.ui.TextLayout.Draw(g, text_, 26, 105, 187, 32,
           bririlin.unity.ui.Graphics.GetColorOfRGB(
-            TYPE_USE_ITEM_RESIDENT_LIST, TYPE_LUNCH_LIST, TYPE_REQUEST_ENTRY),
-          0x6, TYPE_CROP_LIST);
+            25, 26, 33),
+          0x6, 34);
         if (type_ != 8 || saveState_ == 2) {
           int sbtnWidth = 0;
           for (int ii = 0; ii < selectButtons_.Length; ii++) {
@@ -42,7 +42,7 @@ namespace form {
             }
           }
           sbtnWidth += 2;
-          int sbtnInterval = TYPE_CROP_RANK_UP;
+          int sbtnInterval = 58;
           for (int ii = 0; ii < selectButtons_.Length; ii++) {
             int x = 120 - (selectButtons_.Length - 1) * sbtnInterval / 2 + ii * sbtnInterval;
             if (ii == select_) {
@@ -50,7 +50,7 @@ namespace form {
               g.FillRect(x - sbtnWidth / 2 - 5, 154, sbtnWidth + 10, 14);
             }
             g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(
-              TYPE_USE_ITEM_RESIDENT_LIST, TYPE_LUNCH_LIST, TYPE_REQUEST_ENTRY));
+              25, 26, 33));
             g.DrawString(selectButtons_[ii], x, 155, 2);
             if (1 == selectButtons_.Length) {
               surface.GameView.AddTouch(2);
@@ -76,7 +76,7 @@ namespace form {
             }
           }
           if (investNum > 0) {
-            main.AppData.FillRect2(g, TYPE_TO_CONTEST, TYPE_PULL_POWER_UP, 160, 22,
+            main.AppData.FillRect2(g, 55, 22, 160, 22,
              bririlin.unity.ui.Graphics.GetColorOfRGB(119, 123, 8), bririlin.unity.ui.Graphics.GetColorOfRGB(196, 202, 16));
             g.SetClip(74, 0, 156, 240);
             apdat_.resCom_.seb[10].DrawFrame(
@@ -94,7 +94,7 @@ namespace form {
               }
               int restWeek = apdat_.investData_[ii].restWeek_;
               int week = apdat_.investData_[ii].week_;
-              apdat_.DrawGauge01(g, yy, TYPE_CREATE_ITEM_LIST, restWeek, week, 1);
+              apdat_.DrawGauge01(g, yy, 37, restWeek, week, 1);
               yy += 40;
             }
             g.ClearClip();
@@ -109,9 +109,9 @@ namespace form {
             }
             g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(136, 177, 193));
             g.FillRect(71, 72, 161, 22 * s + 2);
-            int yy = TYPE_TOKUSANHIN_LIST;
+            int yy = 35;
             for (int ii = 0; ii < v.Size() && ii < allNum; ii++) {
-              apdat_.resCom_.seb[TYPE_NOTES].DrawFrame(
+              apdat_.resCom_.seb[53].DrawFrame(
                 g, 72, yy, apdat_.resCom_.img, 0, -1);
               if (ii == size - 1 && v.Size() >= size && (v.Size() - (size - 1)) > 1) {
                 // 他<0>社
@@ -166,12 +166,12 @@ namespace form {
                 int px = wLeft + wWidth - 142;
                 main.AppData.FillRect3(g, px - (MyFormBase.Jp() ? 0 : 25),
                   wTop - height, 142 + (MyFormBase.Jp() ? 0 : 25), height,
-                  bririlin.unity.ui.Graphics.GetColorOfRGB(235, 113, TYPE_TOKUSANHIN_LIST),
+                  bririlin.unity.ui.Graphics.GetColorOfRGB(235, 113, 35),
                   bririlin.unity.ui.Graphics.GetColorOfRGB(255, 178, 134),
                   bririlin.unity.ui.Graphics.GetColorOfRGB(255, 226, 206));
-                int cropId = apdat_.save_.ints[TYPE_CROP_INFO];
+                int cropId = apdat_.save_.ints[42];
                 data.CropData cropData = apdat_.cropData_[cropId];
-                apdat_.DrawCropIcon(g, px + 3 - (MyFormBase.Jp() ? 0 : TYPE_BUILD_INFO), wTop - height + 1, cropData);
+                apdat_.DrawCropIcon(g, px + 3 - (MyFormBase.Jp() ? 0 : 20), wTop - height + 1, cropData);
                 string format;
                 // ブームｰ｢作物｣到来
                 if (apdat_.save_.ints[40] == 0) {
@@ -191,11 +191,11 @@ namespace form {
             apdat_.resCom_.seb[13].DrawFrame(
               g, wLeft, wTop, apdat_.resCom_.img, 0, -1);
             if (isinvest) {
-              g.SetRenderMode(1, 205, TYPE_PULL_POWER_UP);
+              g.SetRenderMode(1, 205, 22);
             }
             // 土地グラデ
             main.AppData.DrawGradation(g, wLeft, wTop, wWidthLt, wHeight, 18,
-              POINT_DIV_QUANTITY, 218, TYPE_USE_ITEM_RESIDENT_LIST, 78, 181);
+              100, 218, 25, 78, 181);
             g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(126, 184, 207));
             g.DrawRect(wLeft + 1, wTop + 1, wWidthLt - 3, wHeight - 3);
             if (isinvest) {
@@ -211,8 +211,8 @@ namespace form {
             apdat_.resCom_.seb[93].DrawFrame(
               g, 6, wTop - 2, apdat_.resCom_.img, 7, -1);
             apdat_.DrawNumImage(g, 4, string.Empty,
-              useSpace, string.Empty, TYPE_PRESENT, wTop + 1, 0, 4);
-            g.DrawString(LF("10,,+1"), LT("ﾍｸﾀｰﾙ"), TYPE_INVEST_LIST + (MyFormBase.Jp() ? 0 : 2), wTop);
+              useSpace, string.Empty, 54, wTop + 1, 0, 4);
+            g.DrawString(LF("10,,+1"), LT("ﾍｸﾀｰﾙ"), 36 + (MyFormBase.Jp() ? 0 : 2), wTop);
 
             apdat_.resCom_.seb[94].DrawFrame(
               g, 103, wTop - 1, apdat_.resCom_.img, 2, -1);
@@ -227,8 +227,8 @@ namespace form {
             apdat_.resCom_.DrawSeb(g, 6, wTop - 5, 138, 2);
 
             apdat_.DrawNumImage(g, 21, string.Empty,
-              apdat_.GetResidentNum(), main.AppData.NUM_NIN, TYPE_REQUEST_LIST + (MyFormBase.Jp() ? 0 : 5), wTop + 1, 0, 4);
-            apdat_.DrawParamIconCrop(g, TYPE_CROP_POWER_UP, wTop - 2, 3);
+              apdat_.GetResidentNum(), main.AppData.NUM_NIN, 24 + (MyFormBase.Jp() ? 0 : 5), wTop + 1, 0, 4);
+            apdat_.DrawParamIconCrop(g, 23, wTop - 2, 3);
             apdat_.DrawNumImage(g, 21, string.Empty,
               apdat_.GetInsectNum(), main.AppData.NUM_HIKI, 95 + (MyFormBase.Jp() ? 0 : 5), wTop + 1, 0, 4);
 
@@ -313,7 +313,7 @@ namespace form {
             apdat_.resCom_.img, -1);
         }
 
-        g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(TYPE_PURCHASE_LICENSE_LIST, TYPE_USE_TEMPORARY_ITEM_RESIDENT, 25));
+        g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(21, 57, 25));
         if (human_ != null) {
           int pose = 2;
           if (human_.type_ == 5) {
@@ -331,7 +331,7 @@ namespace form {
             apdat_.resCom_.seb[96].DrawFrame(
               g, 193, 179, apdat_.resCom_.img, loopCounter_ % apdat_.resCom_.seb[96].GetMaxFrame(), -1);
           } else if (tc.talk_ != -1) {
-            apdat_.DrawCommonCharacter(g, 193, 179, TYPE_PULL_POWER_UP, tc.talk_);
+            apdat_.DrawCommonCharacter(g, 193, 179, 22, tc.talk_);
           } else {
             tc.Draw(g, 193, 179, 22, 0);
           }
@@ -342,23 +342,23 @@ namespace form {
           return;
         }
         apdat_.DrawWindow(g, 200, 170, 0, LT("イベント"));
-        apdat_.DrawBox(g, 25, TYPE_REQUEST_ENTRY, 215, 199);
+        apdat_.DrawBox(g, 25, 33, 215, 199);
         int eventId = eventIds_[page_];
-        int y = TYPE_CREATE_ITEM_LIST;
+        int y = 37;
         resEvents_[eventId].seb[0].DrawFrame(
             g, 30, y + 2, resEvents_[eventId].img, 0, -1);
         g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(84, 84, 255));
         g.DrawRect(29, y + 1, 181, 81);
         frame_++;
         int nn = frame_ * 3;
-        if (nn >= TYPE_NEW_LUNCH) {
-          nn = TYPE_NEW_LUNCH;
+        if (nn >= 31) {
+          nn = 31;
         }
         g.SetClip(29, y + 90, 182, nn);
         bririlin.unity.ui.TextLayout.Draw(g, eventTexts_[page_], 29, y + 90, 182, 44,
           bririlin.unity.ui.Graphics.GetColorOfRGB(
-            TYPE_USE_ITEM_RESIDENT_LIST, TYPE_LUNCH_LIST, TYPE_REQUEST_ENTRY),
-          0x4, TYPE_CROP_LIST);
+            25, 26, 33),
+          0x4, 34);
         short[] rect = resEvents_[eventId].seb[0].GetBoundingRect(0);
         g.ClearClip();
 
@@ -407,13 +407,13 @@ namespace form {
         }
         g.ClearClip();
         if (eventId == 0) {
-          apdat_.resCom_.seb[TYPE_CROP_RANK_UP].DrawFrame(
+          apdat_.resCom_.seb[58].DrawFrame(
             g, 29, y + 2, apdat_.resCom_.img,
-            frame_ % apdat_.resCom_.seb[TYPE_CROP_RANK_UP].GetMaxFrame(), -1);
+            frame_ % apdat_.resCom_.seb[58].GetMaxFrame(), -1);
         } else if (eventId == 1) {
-          apdat_.resCom_.seb[TYPE_EQUIP_RESIDENT_LIST].DrawFrame(
+          apdat_.resCom_.seb[48].DrawFrame(
             g, 29, y + 2, apdat_.resCom_.img,
-            frame_ % apdat_.resCom_.seb[TYPE_EQUIP_RESIDENT_LIST].GetMaxFrame(), -1);
+            frame_ % apdat_.resCom_.seb[48].GetMaxFrame(), -1);
         }
         if (frame_ >= 17) {
           apdat_.resCom_.seb[8].Draw(g, 28 + 175,
@@ -421,19 +421,19 @@ namespace form {
         }
         surface.GameView.AddTouch(2);
       } else if (type_ == 6) {
-        int[] wnd = DrawWindow(g, 210, 186, LT("設定"), 4, 4, TYPE_CROP_INFO, 80, WNDFLAG_BOX);
+        int[] wnd = DrawWindow(g, 210, 186, LT("設定"), 4, 4, 42, 80, WNDFLAG_BOX);
         // 設定画面
         int left = wnd[WNDRET_BOX_LEFT] + 10;
         int y = wnd[WNDRET_BOX_TOP] + 10;
         int height = 24;
-        int center = left + TYPE_CROP_RANK_UP;
+        int center = left + 58;
         int limRight = wnd[WNDRET_BOX_RIGHT] - 15;
         for (int ii = 0; ii < CONFIG_NAMES.Length; ii++) {
-          int nameWidth = TYPE_RESIDENT_LIST;
+          int nameWidth = 29;
           if (ii == CONFIG_BGM || ii == CONFIG_SE) {
-            nameWidth = TYPE_REQUEST_ENTRY;
+            nameWidth = 33;
           } else if (ii == CONFIG_ORIENTATION) {
-            nameWidth = TYPE_NEW_CROP;
+            nameWidth = 27;
           }
 
           if (select_ == ii) {
@@ -474,9 +474,9 @@ namespace form {
               .ExtendValues(65554));
 
             surface.GameView.AddTouch
-              (g, 19, center + 20 + 5, y - 6, limRight - center - TYPE_PULL_POWER_UP, height
+              (g, 19, center + 20 + 5, y - 6, limRight - center - 22, height
             , CONFIG_VALUES[ii], bririlin.unity.surface.TouchOption.Drag(g.GetOriginX() + center + 20 + 5
-                , g.GetOriginY(), limRight - center - TYPE_PULL_POWER_UP, 0, 6, 0)
+                , g.GetOriginY(), limRight - center - 22, 0, 6, 0)
                    .Flag(4)
                    .ExtendValues(131072 | ii));
 
@@ -497,7 +497,7 @@ namespace form {
                 check = true;
               }
               if (check) {
-                int checkWidth = TYPE_NEW_CROP;
+                int checkWidth = 27;
                 if (CONFIG_VALUE_NAMES[ii].Length == 3) {
                   checkWidth = 24;
                 }
@@ -603,28 +603,28 @@ namespace form {
         }
         int wndFlag = 0;
         int[] wnd
-          = DrawWindow(g, RACE_W + expWidth, RACE_W, LT("遊び方") + " " + (page_ + 1) + "/"
+          = DrawWindow(g, 200 + expWidth, 200, LT("遊び方") + " " + (page_ + 1) + "/"
           + apdat_.manualTexts_.Length, 7, 26 - 1, 9, wndFlag);
-        surface.GameView.AddTouch(g, 1, 44 - frame_ % 20 / 5 - expWidth / 2, TYPE_USE_ITEM_RESIDENT_LIST
+        surface.GameView.AddTouch(g, 1, 44 - frame_ % 20 / 5 - expWidth / 2, 25
                                   , apdat_.resCom_.seb[9], 3, 16);
-        surface.GameView.AddTouch(g, 1, 193 + frame_ % 20 / 5 + expWidth / 2, TYPE_USE_ITEM_RESIDENT_LIST
+        surface.GameView.AddTouch(g, 1, 193 + frame_ % 20 / 5 + expWidth / 2, 25
                                   , apdat_.resCom_.seb[9], 1, 18);
-        apdat_.DrawBox(g, TYPE_USE_ITEM_RESIDENT_LIST - expWidth / 2, TYPE_FACTORY_INFO, 203 + expWidth / 2, 202);
+        apdat_.DrawBox(g, 25 - expWidth / 2, 51, 203 + expWidth / 2, 202);
         if (page_ == apdat_.manualTexts_.Length - 1) {
           int eventId = eventIds_[0];
 
           resEvents_[eventId].seb[0].DrawFrame(
-              g, 120, wnd[WNDRET_TOP] + TYPE_BLOCK_GROUP_LIST, resEvents_[eventId].img, 1, -1);
+              g, 120, wnd[WNDRET_TOP] + 30, resEvents_[eventId].img, 1, -1);
           g.SetColor(main.AppData.COLOR_EVENT_RECT);
           short[] rect = resEvents_[eventId].seb[0].GetBoundingRect(1);
           int rectx = 120 - rect[2] / 2 - 1;
-          int recty = wnd[WNDRET_TOP] + TYPE_BLOCK_GROUP_LIST - 1;
+          int recty = wnd[WNDRET_TOP] + 30 - 1;
           int rectw = rect[2] + 1;
           int recth = rect[3] + 1;
           g.SetColor(main.AppData.COLOR_EVENT_RECT);
           g.DrawRect(rectx, recty, rectw, recth);
 
-          g.SetClip(120 - rect[2] / 2, wnd[WNDRET_TOP] + TYPE_BLOCK_GROUP_LIST, rect[2], rect[3]);
+          g.SetClip(120 - rect[2] / 2, wnd[WNDRET_TOP] + 30, rect[2], rect[3]);
           game.Human h1 = (game.Human)ary1_.ElementAt(0);
           int offsetX = 0;
           if (value2_ == 1) {
@@ -633,7 +633,7 @@ namespace form {
           apdat_.DrawCharacter(g, (int)h1.x_, (int)h1.y_
             , 133, offsetX
             , 0, h1.body_, h1.face_, -1, -1);
-          resEvents_[eventId].seb[44].DrawFrame(g, (int)h1.x_ - TYPE_PULL_POWER_UP + 12
+          resEvents_[eventId].seb[44].DrawFrame(g, (int)h1.x_ - 22 + 12
             , (int)h1.y_ + 4, resEvents_[eventId].img, offsetX, -1);
 
           game.Human h2 = (game.Human)ary1_.ElementAt(1);
@@ -647,7 +647,7 @@ namespace form {
           if (value2_ == 0) {
             game.Human h3 = (game.Human)ary1_.ElementAt(2);
             apdat_.DrawCharacter(g, (int)h3.x_, (int)h3.y_
-              , TYPE_REQUEST_ENTRY, h3.frame_ % apdat_.resBody_.seb[TYPE_REQUEST_ENTRY].GetMaxFrame(),
+              , 33, h3.frame_ % apdat_.resBody_.seb[33].GetMaxFrame(),
               0, h3.body_, h3.face_, -1, -1);
             apdat_.resBody_.seb[134].DrawFrame(g
                    , (int)h3.x_, (int)h3.y_ - 12 + (h3.frame_ / 10 % 2)
@@ -662,7 +662,7 @@ namespace form {
           g.DrawString(LT("大空ﾍｸﾀｰﾙ農園") + " " + (bririlin.common.cfg.Config.TRIAL_VERSION ? LT("Lite版") : string.Empty), 120, 170, 2);
           g.DrawString(LT("(C)カイロソフト"), 120, 186, 2);
         } else {
-          textLay_.Draw(g, TYPE_NEW_CROP - expWidth / 2, 70);
+          textLay_.Draw(g, 27 - expWidth / 2, 70);
         }
         surface.GameView.AddTouch(2, bririlin.unity.surface.TouchOption.Create(2));
       } else if (type_ == 9) {
@@ -670,7 +670,7 @@ namespace form {
         int wndHeight = 183;
         int wndY = 120 - wndHeight / 2;
         int wndX = 120 - wndWidth / 2;
-        int gradation1 = bririlin.unity.ui.Graphics.GetColorOfRGB(TYPE_CROP_LIST, TYPE_CROP_LIST, TYPE_CROP_LIST);
+        int gradation1 = bririlin.unity.ui.Graphics.GetColorOfRGB(34, 34, 34);
         int gradation2 = bririlin.unity.ui.Graphics.GetColorOfRGB(179, 179, 179);
         int gradation3 = bririlin.unity.ui.Graphics.GetColorOfRGB(0, 162, 24);
         main.AppData.FillRect3(g, wndX, wndY, wndWidth, wndHeight
@@ -678,7 +678,7 @@ namespace form {
         main.AppData.DrawGradation(g, wndX + 3, wndY + 3, wndWidth - 6, wndHeight - 5, 0
           , 89, 15, 0
           , 151, 13);
-        apdat_.resCom_.seb[TYPE_PRESENT].DrawFrame(
+        apdat_.resCom_.seb[54].DrawFrame(
           g, 120, wndY + 2, apdat_.resCom_.img, 0, -1);
         int wnd2Width = 178;
         int wnd2Height = 164;
@@ -692,7 +692,7 @@ namespace form {
         main.AppData.FillRect3(g, wnd2X, wnd2Y, wnd2Width, wnd2Height, gradation4, gradation5, gradation6);
         g.SetColor(colorLine);
         g.DrawRect(wnd2X + 5, wnd2Y + 3, wnd2Width - 10 - 1, wnd2Height - 6 - 2);
-        apdat_.resCom_.seb[TYPE_PRESENT].DrawFrame(
+        apdat_.resCom_.seb[54].DrawFrame(
           g, 120, wndY + 23, apdat_.resCom_.img, 4, -1);
 
         if (apdat_.IsTopForm(this)) {
@@ -700,28 +700,28 @@ namespace form {
           (g
             , 1
           , 44 - frame_ % 20 / 5
-          , wndY + TYPE_LUNCH_LIST, apdat_.resCom_.seb[9], 3, 16);
+          , wndY + 26, apdat_.resCom_.seb[9], 3, 16);
           surface.GameView.AddTouch
             (g
             , 1
             , 193 + frame_ % 20 / 5
-            , wndY + TYPE_LUNCH_LIST, apdat_.resCom_.seb[9], 1, 18);
+            , wndY + 26, apdat_.resCom_.seb[9], 1, 18);
         }
         g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(246, 245, 243));
         g.DrawString(bririlin.unity.util.StringUtil.Replace(
-          text_, "<name>", apdat_.save_.strs[0]), 120, wndY + TYPE_COMBINATION_DETAIL, 2);
+          text_, "<name>", apdat_.save_.strs[0]), 120, wndY + 28, 2);
         textLay_.Draw(
-          g, wnd2X + 10, wnd2Y + TYPE_USE_ITEM_RESIDENT_LIST, page_ * 18 * 6);
-        g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(TYPE_CROP_INFO, TYPE_CREATE_ITEM_LIST, 84));
+          g, wnd2X + 10, wnd2Y + 25, page_ * 18 * 6);
+        g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(42, 37, 84));
         g.DrawString(((page_ + 1) + "/" + pagesNum_), 120, wnd2Y2 - 20,
                      2);
 
-        apdat_.resCom_.seb[TYPE_PRESENT].DrawFrame(
+        apdat_.resCom_.seb[54].DrawFrame(
           g, 120, wndY + 2, apdat_.resCom_.img, 1, -1);
 
-        apdat_.resCom_.seb[TYPE_PRESENT].DrawFrame(
+        apdat_.resCom_.seb[54].DrawFrame(
           g, wndX + 5, wndY + 161, apdat_.resCom_.img, 2, -1);
-        apdat_.resCom_.seb[TYPE_PRESENT].DrawFrame(
+        apdat_.resCom_.seb[54].DrawFrame(
           g, wndX + wndWidth - 30, wndY + 161, apdat_.resCom_.img, 3, -1);
 
         surface.GameView.AddTouch(2, bririlin.unity.surface.TouchOption.Create(2));
@@ -732,11 +732,11 @@ namespace form {
         int[] wnd = DrawWindow(g, 224, 174, LT("エンディング"), 8, 21, 21, 0);
         int left = wnd[WNDRET_LEFT] + 5;
         int right = wnd[WNDRET_RIGHT] - 5;
-        int top = wnd[WNDRET_TOP] + TYPE_CROP_RANK_UP;
-        int bottom = wnd[WNDRET_TOP] + TYPE_REQUEST_INFO + 82;
+        int top = wnd[WNDRET_TOP] + 58;
+        int bottom = wnd[WNDRET_TOP] + 39 + 82;
         // エリア
         apdat_.DrawBox(g, left, top, wnd[WNDRET_RIGHT] - 5
-          , wnd[WNDRET_TOP] + TYPE_REQUEST_INFO + 82);
+          , wnd[WNDRET_TOP] + 39 + 82);
         // スクロールバー
         int scrollbarWidth = 0;
         int max_ = 4;
@@ -754,7 +754,7 @@ namespace form {
             data.EventLog log
             = apdat_.eventLog_[(int)datas[1]];
             if (log.type_ == 1) {
-              apdat_.resCom_.seb[TYPE_EVENT_LOG].DrawFrame(
+              apdat_.resCom_.seb[50].DrawFrame(
                 g, x - (MyFormBase.Jp() ? 0 : 2), y - 2, apdat_.resCom_.img, log.icon_, -1);
             } else {
               apdat_.resCom_.seb[140].DrawFrame(
@@ -804,26 +804,26 @@ namespace form {
             yenValue += (int)datas[2];
           }
         }
-        main.AppData.FillRect2(g, left + 5, wnd[WNDRET_TOP] + 10, right - left - 10, TYPE_REQUEST_LIST
-          , bririlin.unity.ui.Graphics.GetColorOfRGB(TYPE_EQUIP_RESIDENT_LIST, 164, 132)
+        main.AppData.FillRect2(g, left + 5, wnd[WNDRET_TOP] + 10, right - left - 10, 24
+          , bririlin.unity.ui.Graphics.GetColorOfRGB(48, 164, 132)
           , bririlin.unity.ui.Graphics.GetColorOfRGB(246, 254, 252));
         g.SetColor(main.AppData.COLOR_BLACK);
-        g.DrawString(LT("累計出荷金額"), left + 5 + 6, wnd[WNDRET_TOP] + TYPE_BUILD_INFO);
+        g.DrawString(LT("累計出荷金額"), left + 5 + 6, wnd[WNDRET_TOP] + 20);
         apdat_.DrawNumConnmaImage(g, 20, string.Empty,
           apdat_.save_.lngs[1], main.AppData.NUM_YEN,
-          right - (10), wnd[WNDRET_TOP] + TYPE_PURCHASE_LICENSE_LIST, 0, 4);
+          right - (10), wnd[WNDRET_TOP] + 21, 0, 4);
         g.SetColor(main.AppData.COLOR_BLACK);
-        g.DrawString(LT("累計収穫量"), left + 5 + 6, wnd[WNDRET_TOP] + TYPE_BUILD_INFO + 16);
+        g.DrawString(LT("累計収穫量"), left + 5 + 6, wnd[WNDRET_TOP] + 20 + 16);
         apdat_.DrawNumConnmaImage(g, 20, string.Empty,
           apdat_.save_.lngs[4], main.AppData.NUM_KO,
-          right - (10), wnd[WNDRET_TOP] + TYPE_PURCHASE_LICENSE_LIST + 16, 0, 4);
+          right - (10), wnd[WNDRET_TOP] + 21 + 16, 0, 4);
         main.AppData.FillRect3(g, wnd[WNDRET_LEFT] + 25, wnd[WNDRET_TOP] + 4, 172, 19
      , bririlin.unity.ui.Graphics.GetColorOfRGB(246, 254, 252)
-     , bririlin.unity.ui.Graphics.GetColorOfRGB(TYPE_EQUIP_RESIDENT_LIST, 164, 132)
+     , bririlin.unity.ui.Graphics.GetColorOfRGB(48, 164, 132)
      , bririlin.unity.ui.Graphics.GetColorOfRGB(144, 229, 201));
         // 最終スコア
         g.DrawString(LF(",-2,"),
-                     LT("最終スコア"), wnd[WNDRET_LEFT] + TYPE_TOUR_RESULT, wnd[WNDRET_TOP] + 7, 1
+                     LT("最終スコア"), wnd[WNDRET_LEFT] + 38, wnd[WNDRET_TOP] + 7, 1
                      , main.AppData.COLOR_BLACK);
         apdat_.DrawNumConnmaImage(g, 21, string.Empty, yenValue, string.Empty,
           wnd[WNDRET_LEFT] + 172 + (MyFormBase.Jp() ? 0 : 15), wnd[WNDRET_TOP] + 9, 0, 4);
@@ -840,7 +840,7 @@ namespace form {
           }
           if (hs > apdat_.GetHighScore() && draw_ / 10 % 2 == 0) {
             apdat_.resCom_.seb[135].DrawFrame(
-             g, wnd[WNDRET_LEFT] + TYPE_TOUR_RESULT + 60, wnd[WNDRET_TOP] + 7 - (MyFormBase.Jp() ? 0 : 1), apdat_.resCom_.img, 0, -1);
+             g, wnd[WNDRET_LEFT] + 38 + 60, wnd[WNDRET_TOP] + 7 - (MyFormBase.Jp() ? 0 : 1), apdat_.resCom_.img, 0, -1);
           }
           surface.GameView.AddTouch(g, 2, tr[0], tr[1], tr[2], tr[3], 0, bririlin.unity.surface.TouchOption.Create(2)
             .Margin(40, 40, 40, 40));
@@ -856,12 +856,12 @@ namespace form {
           frame_ = maxFrame;
         }
         // 枠
-        g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(23, 93, TYPE_WEATHER));
+        g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(23, 93, 64));
         g.DrawRect(left, top + 24, width * frame_ / maxFrame, height * frame_ / maxFrame);
         if (isinvest) {
-          g.SetRenderMode(1, 204, TYPE_EVENT_LOG);
+          g.SetRenderMode(1, 204, 50);
         }
-        g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(TYPE_CONTEST_PREPARE, 250, 152));
+        g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(45, 250, 152));
         g.FillRect(left + 1, top + 26, (width - 1) * frame_ / maxFrame, 22 * frame_ / maxFrame);
         if (left + (width - 2) * frame_ / maxFrame > left + 2) {
           g.FillRect(left + 2, top + 26 + 22, 1, (height - 2) * frame_ / maxFrame - 22);
@@ -881,14 +881,14 @@ namespace form {
         if (isinvest) {
           g.SetRenderMode(0, 255, 0);
         }
-        g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(TYPE_EVENT_LOG, 191, 105));
+        g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(50, 191, 105));
         g.FillRect(left + 1, top + 25, (width - 1) * frame_ / maxFrame, 1);
         g.FillRect(left + 1, top + 25, 1, (height - 2) * frame_ / maxFrame);
-        g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(TYPE_EQUIPMENT_LIST, 102, 139));
+        g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(49, 102, 139));
         g.FillRect(left + 3, top + 26 + 19, 205, 1);
 
         // タブ
-        int tabWidth = TYPE_EQUIP_RESIDENT_LIST;
+        int tabWidth = 48;
         int tabHeight = 17;
         string[] tabNames = new string[] { LT("環境"), LT("作物"), LT("施設") };
         int[] tabCategories = new int[] { 0, 1, 2 };
@@ -896,16 +896,16 @@ namespace form {
           int tx = left + 4 + tabWidth * ii;
           int textColor;
           if (ii == buildCategory_) {
-            main.AppData.FillRect(g, tx, top + TYPE_BUILD_INFO, tabWidth, tabHeight,
+            main.AppData.FillRect(g, tx, top + 20, tabWidth, tabHeight,
               bririlin.unity.ui.Graphics.GetColorOfRGB(124, 136, 0));
-            main.AppData.DrawGradation(g, tx + 1, top + TYPE_PURCHASE_LICENSE_LIST, tabWidth - 2, tabHeight - 2,
+            main.AppData.DrawGradation(g, tx + 1, top + 21, tabWidth - 2, tabHeight - 2,
               255, 250, 82, 255, 254, 173);
             textColor = bririlin.unity.ui.Graphics.GetColorOfRGB(95, 86, 0);
           } else {
-            main.AppData.FillRect(g, tx, top + TYPE_BUILD_INFO, tabWidth, tabHeight,
-              bririlin.unity.ui.Graphics.GetColorOfRGB(0, 99, TYPE_USE_ITEM_RESIDENT_LIST));
-            main.AppData.DrawGradation(g, tx + 1, top + TYPE_PURCHASE_LICENSE_LIST, tabWidth - 2, tabHeight - 2,
-              20, 156, TYPE_USE_TEMPORARY_ITEM_RESIDENT, 17, 175, 91);
+            main.AppData.FillRect(g, tx, top + 20, tabWidth, tabHeight,
+              bririlin.unity.ui.Graphics.GetColorOfRGB(0, 99, 25));
+            main.AppData.DrawGradation(g, tx + 1, top + 21, tabWidth - 2, tabHeight - 2,
+              20, 156, 57, 17, 175, 91);
             textColor = bririlin.unity.ui.Graphics.GetColorOfRGB(243, 255, 218);
           }
           g.SetColor(textColor);
@@ -933,22 +933,22 @@ namespace form {
             if (loopCounter_ % 20 / 10 == 0) {
               newFrame = 1;
             }
-            apdat_.resCom_.seb[TYPE_HIDDEN_PLACE_INFO].DrawFrame(
-              g, tx + 3, top + TYPE_LUNCH_LIST, apdat_.resCom_.img, newFrame, -1);
+            apdat_.resCom_.seb[52].DrawFrame(
+              g, tx + 3, top + 26, apdat_.resCom_.img, newFrame, -1);
           }
         }
 
         // 一覧
-        int cellWidth = POINT_DIV_QUANTITY;
-        int cellHeight = TYPE_REQUEST_ENTRY;
+        int cellWidth = 100;
+        int cellHeight = 33;
         for (int ii = 0; ii < 6; ii++) {
           int col = ii % 2;
           int row = ii / 2;
           if (isinvest) {
-            g.SetRenderMode(1, 204, TYPE_EVENT_LOG);
+            g.SetRenderMode(1, 204, 50);
           }
           int cx = left + 3 + cellWidth * col;
-          int cy = top + TYPE_BLOCK_GROUP_LIST + cellHeight * row + 2;
+          int cy = top + 30 + cellHeight * row + 2;
           DrawBuildBack(g, cx, cy, cellWidth - 1, cellHeight - 1, select_ == scrollValue_ * 2 + ii);
           if (isinvest) {
             g.SetRenderMode(0, 255, 0);
@@ -957,17 +957,17 @@ namespace form {
             , (cellWidth + 1) * frame_ / 3, (cellHeight + 2) * frame_ / maxFrame
             , 131072 | scrollValue_ * 2 + ii, bririlin.unity.surface.TouchOption.Create(16)
             .Margin(col == 0 ? 10 : 0, 0, 0, 0));
-          g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(41, TYPE_IMPROVEMENT_CONFIG, 83));
+          g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(41, 47, 83));
           int index = scrollValue_ * 2 + ii;
           if (index < buildList_[buildCategory_].Length) {
             int iconX = left + 3 + cellWidth * col + (cellWidth - 60) / 2;
-            int iconY = top + TYPE_BLOCK_GROUP_LIST + cellHeight * row + 44 - 2 - 25;
-            g.SetClip(left + 5 + cellWidth * col, top + TYPE_PULL_POWER_UP + cellHeight * row,
+            int iconY = top + 30 + cellHeight * row + 44 - 2 - 25;
+            g.SetClip(left + 5 + cellWidth * col, top + 22 + cellHeight * row,
               (cellWidth - 4) * frame_ / maxFrame, (cellHeight - 4) * frame_ / maxFrame);
             apdat_.resCom_.seb[16].Draw(g, left + 3 + cellWidth * col + cellWidth / 2,
-              top + TYPE_PULL_POWER_UP + cellHeight * row + cellHeight - 4, apdat_.resCom_.img, -1);
+              top + 22 + cellHeight * row + cellHeight - 4, apdat_.resCom_.img, -1);
             g.ClearClip();
-            g.SetClip(left + 5 + cellWidth * col, top + TYPE_PULL_POWER_UP + cellHeight * row,
+            g.SetClip(left + 5 + cellWidth * col, top + 22 + cellHeight * row,
               (cellWidth - 5) * frame_ / maxFrame, (cellHeight - 4) * frame_ / maxFrame);
             int[] entry = buildList_[buildCategory_][index];
             int area = -1;
@@ -983,7 +983,7 @@ namespace form {
               int chipY = iconY - (-widthNum - heightNum) * 15 / 4;
               apdat_.DrawChipModel(g, chip, chipX, chipY + 6, false, chip.frame_, 0);
               if (chip.type_ == 16 && !chip.Check(268435456)) {
-                apdat_.resCom_.seb[TYPE_COMBINATION_DETAIL].DrawFrame(
+                apdat_.resCom_.seb[28].DrawFrame(
                   g, iconX + 30, iconY + 6 + draw_ / 10 % 2, apdat_.resCom_.img, 0, -1);
                 int employNum = apdat_.GetEmployCharacterList().Size();
                 apdat_.DrawNumImage(g, 21, string.Empty, employNum, string.Empty,
@@ -995,14 +995,14 @@ namespace form {
                   if (loopCounter_ % 20 / 10 == 0) {
                     newFrame = 1;
                   }
-                  apdat_.resCom_.seb[TYPE_HIDDEN_PLACE_INFO].DrawFrame(
-                    g, left + 3 + cellWidth * col + 2, top + TYPE_BLOCK_GROUP_LIST + cellHeight * row + 3,
+                  apdat_.resCom_.seb[52].DrawFrame(
+                    g, left + 3 + cellWidth * col + 2, top + 30 + cellHeight * row + 3,
                     apdat_.resCom_.img, newFrame, -1);
                 }
               }
-              if (chip.Check(TYPE_WEATHER)) {
+              if (chip.Check(64)) {
                 iconX = left + 3 + cellWidth * col + (cellWidth - 5);
-                iconY = top + (TYPE_BLOCK_GROUP_LIST + cellHeight * row) + 40;
+                iconY = top + (30 + cellHeight * row) + 40;
                 apdat_.DrawNumImage(g, 4, ":" + entry[0], iconX - 2, iconY + 4, 0, 4);
               }
               area = chip.GetWidthNum() * chip.GetHeightNum();
@@ -1010,25 +1010,25 @@ namespace form {
             g.ClearClip();
             if (area != -1 && index == select_) {
               apdat_.DrawNumImage(g, 23, area, left + 3 + cellWidth * col + 2,
-                top + TYPE_PULL_POWER_UP + cellHeight * row + cellHeight - 14);
+                top + 22 + cellHeight * row + cellHeight - 14);
               apdat_.resCom_.seb[122].DrawFrame(
-                g, left + 3 + cellWidth * col + 9, top + TYPE_PULL_POWER_UP + cellHeight * row + cellHeight - 13,
+                g, left + 3 + cellWidth * col + 9, top + 22 + cellHeight * row + cellHeight - 13,
                 apdat_.resCom_.img, 0, -1);
             }
           }
         }
         for (int ii = 0; ii < 3; ii++) {
           int tx = left + 4 + tabWidth * ii;
-          surface.GameView.AddTouch(g, 3, tx, top + TYPE_BUILD_INFO, tabWidth, tabHeight, 327680 | ii,
+          surface.GameView.AddTouch(g, 3, tx, top + 20, tabWidth, tabHeight, 327680 | ii,
             bririlin.unity.surface.TouchOption.Create().Margin(0, 0, 30, 0));
         }
         // 矢印
-        surface.GameView.AddTouch(g, 18, left + 2 + tabWidth * 0 - loopCounter_ % 20 / 5, top + TYPE_RESIDENT_LIST
-          , apdat_.resCom_.seb[9], 3, 16, bririlin.unity.surface.TouchOption.Create().Margin(TYPE_PULL_POWER_UP, 5, 20, 5));
-        surface.GameView.AddTouch(g, 18, left + 8 + tabWidth * (tabCategories.Length - 1) + tabWidth + loopCounter_ % 20 / 5, top + TYPE_RESIDENT_LIST
-          , apdat_.resCom_.seb[9], 1, 18, bririlin.unity.surface.TouchOption.Create().Margin(5, TYPE_PULL_POWER_UP, 20, 5));
+        surface.GameView.AddTouch(g, 18, left + 2 + tabWidth * 0 - loopCounter_ % 20 / 5, top + 29
+          , apdat_.resCom_.seb[9], 3, 16, bririlin.unity.surface.TouchOption.Create().Margin(22, 5, 20, 5));
+        surface.GameView.AddTouch(g, 18, left + 8 + tabWidth * (tabCategories.Length - 1) + tabWidth + loopCounter_ % 20 / 5, top + 29
+          , apdat_.resCom_.seb[9], 1, 18, bririlin.unity.surface.TouchOption.Create().Margin(5, 22, 20, 5));
         // スクロールバー
-        surface.GameView.AddTouch(g, 14, left + width - 5, top + TYPE_NEW_LUNCH, 3, 160, 262144,
+        surface.GameView.AddTouch(g, 14, left + width - 5, top + 31, 3, 160, 262144,
           bririlin.unity.surface.TouchOption.Create(new int[] { (buildList_[buildCategory_].Length + 1) / 2, 3, 131072 }));
 
         // 下部情報
@@ -1040,7 +1040,7 @@ namespace form {
         int wnfWidthLt = gameWidth - sideSoftWidthLt * 2;
         int footerLeft = sideSoftWidthLt;
         g = apdat_.BeginTempRender(g);
-        apdat_.DrawSebScale(g, footerLeft, view_.GetGameHeight() - 22, apdat_.resCom_.seb[TYPE_CROP_INFO], 0, wnfWidthLt, -1);
+        apdat_.DrawSebScale(g, footerLeft, view_.GetGameHeight() - 22, apdat_.resCom_.seb[42], 0, wnfWidthLt, -1);
         if (select_ < buildList_[buildCategory_].Length) {
           int[] selected = buildList_[buildCategory_][select_];
           string text = string.Empty;

@@ -45,7 +45,7 @@ namespace form {
 					// Adding Length before the modulo keeps the index non-negative when stepping
 					// back from 0.
 					select_ = (select_ - 1 + selectButtons_.Length) % selectButtons_.Length;
-				} else if(canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_WEATHER))) {
+				} else if(canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
 					result_ = select_;
 					formMan.Pop();
 					if(type_ == 12 && result_ == 0) {
@@ -64,7 +64,7 @@ namespace form {
 						return apdat_.RemoveAllMenuForms();
 					}
 				}
-				int width = TYPE_WEATHER;
+				int width = 64;
 				int[] menu = FrameMenu();
 				if(menu != null) {
 					int menuId = menu[0];
@@ -119,7 +119,7 @@ namespace form {
 						Vector itemList = apdat_.GetItemListMenu();
 						// An empty item list runs an event in place of opening the list form.
 						if(itemList.Size() == 0x00) {
-							apdat_.ExecEvent(TYPE_COMBINATION_DETAIL, null, null);
+							apdat_.ExecEvent(28, null, null);
 							return true;
 						} else {
 							SubForm sb = new SubForm(18);
@@ -192,9 +192,9 @@ namespace form {
 						Push(new SubForm(TYPE_RESIDENT_LIST));
 					} else if(menuId == 21) {
 						int canWrite = 0x01;
-						// If the index in save slot TYPE_PURCHASE_LICENSE_LIST has reached the
+						// If the index in save slot 21 has reached the
 						// last bible entry, a dialog is shown instead of the form.
-						if(apdat_.save_.ints[TYPE_PURCHASE_LICENSE_LIST] >= apdat_.bibleData_.Length - 1) {
+						if(apdat_.save_.ints[21] >= apdat_.bibleData_.Length - 1) {
 							return Push(MakeDialog(LT("バイブルがありません")));
 						}
 						Push(new SubForm(60));
@@ -208,13 +208,13 @@ namespace form {
 			} else if(type_ == 4) {
 				if(dialog_ != null) {
 					if(dialog_.result_ == 0x00) {
-						// Result 0 is "yes": dialog 99 opens the site, the POINT_DIV_QUANTITY id
+						// Result 0 is "yes": dialog 99 opens the site, dialog 100
 						// goes back to title without saving, and any other dialog (the quit
 						// prompt) removes every form.
 						if(dialog_.dialogId_ == 99) {
 							dialog_ = null;
 							Canvas.OpenBrowser(GameDefines.URL_SITE);
-						} else if(dialog_.dialogId_ == POINT_DIV_QUANTITY) {
+						} else if(dialog_.dialogId_ == 100) {
 							dialog_ = null;
 							return formMan_.ChangeCurrentForm(apdat_.frmTitle_, false);
 						} else {
@@ -253,7 +253,7 @@ namespace form {
 						dialog_ = MakeDialog(En() ? "Return to the title screen without saving?" : "ゲームを保存せず\nタイトルへ戻りますか？", BUTTONSTR_HAI_IIE, 1);
 						// The dialog id is set so that the check above knows the answer is for
 						// returning to title.
-						dialog_.dialogId_ = POINT_DIV_QUANTITY;
+						dialog_.dialogId_ = 100;
 						return Push(dialog_);
 					}
 					return apdat_.RemoveAllMenuForms();
@@ -296,7 +296,7 @@ namespace form {
 			} else if(type_ == 0) {
 				textLay_.Frame();
 				apdat_.resCom_.seb[0x08].Frame();
-				if(canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_WEATHER))) {
+				if(canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
 					// Confirm while text is still being typed shows the whole page; confirm on a
 					// finished page moves to the next one.
 					if(textLay_.IsEnd()) {
@@ -336,14 +336,14 @@ namespace form {
 					}
 				}
 			} else if(type_ == 5) {
-				if(Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_WEATHER)) {
+				if(Config.DEBUG_CMD && canvas_.CheckKeyState(64)) {
 					frame_ = 17;
 				}
 				// Pages cannot be turned in the first 17 frames, so a confirm held down from
 				// before does not skip the first event page.
 				if(frame_ >= 17) {
 					apdat_.resCom_.seb[0x08].Frame();
-					if(canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_WEATHER))) {
+					if(canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
 						page_++;
 						if(page_ < eventIds_.Length) {
 							try {
@@ -491,7 +491,7 @@ namespace form {
 					// same shape as the step back above.
 					page_ = (page_ + 1 + pagesNum_) % pagesNum_;
 				}
-				if(canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(TYPE_WEATHER))) {
+				if(canvas_.CheckKeyPulse(1048576) || (Config.DEBUG_CMD && canvas_.CheckKeyState(64))) {
 					page_++;
 					if(page_ >= pagesNum_) {
 						return Pop();
@@ -549,7 +549,7 @@ namespace form {
 						os = new ByteArrayOutputStream();
 						for(int index = 0x00 ; index < apdat_.chipModels_.Length; index++) {
 							if(apdat_.chipModels_[index] == null) continue;
-							if(!apdat_.chipModels_[index].Check(TYPE_WEATHER))
+							if(!apdat_.chipModels_[index].Check(64))
 								continue;
 							if(apdat_.chipModels_[index].company_ != -1 && apdat_.chipModels_[index].type_ != 19)
 								continue;
@@ -752,7 +752,7 @@ namespace form {
 							select_++;
 						}
 					}
-					if(select_ < buildList_[buildCategory_].Length && buildList_[buildCategory_][select_][0x00] >= 0x00 && apdat_.chipModels_[buildList_[buildCategory_][select_][0x01]].Check(TYPE_EMPLOY)) {
+					if(select_ < buildList_[buildCategory_].Length && buildList_[buildCategory_][select_][0x00] >= 0x00 && apdat_.chipModels_[buildList_[buildCategory_][select_][0x01]].Check(32)) {
 						SetSoftLabel(AppData.softLabels_[0x0c], AppData.softLabels_[configData_[type_][0x01]], null, null);
 					} else {
 						SetSoftLabel(AppData.softLabels_[configData_[type_][0x00]], AppData.softLabels_[configData_[type_][0x01]], null, null);
@@ -784,7 +784,7 @@ namespace form {
 							// A model with a limited count that has none left cannot be built;
 							// depending on its flags an event runs or a dialog asks to remove
 							// something already placed.
-							if(mo.Check(TYPE_WEATHER) && apdat_.haveChipModels_[mo.id_] <= 0) {
+							if(mo.Check(64) && apdat_.haveChipModels_[mo.id_] <= 0) {
 								if(mo.Check(2097152)) {
 									apdat_.ExecEvent(98, null, null);
 									return true;
@@ -821,7 +821,7 @@ namespace form {
 						// Category 1 holds crops and shows crop info; the other categories show
 						// building info only for entries that can take staff.
 						if(buildCategory_ != 0x01) {
-							if(select_ < buildList_[buildCategory_].Length && buildList_[buildCategory_][select_][0x00] >= 0x00 && apdat_.chipModels_[buildList_[buildCategory_][select_][0x01]].Check(TYPE_EMPLOY)) {
+							if(select_ < buildList_[buildCategory_].Length && buildList_[buildCategory_][select_][0x00] >= 0x00 && apdat_.chipModels_[buildList_[buildCategory_][select_][0x01]].Check(32)) {
 								SubForm sb = new SubForm(TYPE_BUILD_INFO);
 								sb.chipModel_ = apdat_.chipModels_[buildList_[buildCategory_][select_][0x01]];
 								return Push(sb);

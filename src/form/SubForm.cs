@@ -8,18 +8,11 @@ using data;
 namespace form {
 	/// <summary>The fields, constants and set-up of SubForm, and the screens that UpdateScreen and DrawScreen hand on.</summary>
 	public partial class SubForm : MyFormBase {
-		public const int TYPE_BUILD_INFO = 20, TYPE_PURCHASE_LICENSE_LIST = 21, TYPE_PULL_POWER_UP = 22, TYPE_CROP_POWER_UP = 23;
-		public const int TYPE_REQUEST_LIST = 24, TYPE_USE_ITEM_RESIDENT_LIST = 25, TYPE_LUNCH_LIST = 26, TYPE_NEW_CROP = 27;
-		public const int TYPE_COMBINATION_DETAIL = 28, TYPE_RESIDENT_LIST = 29, TYPE_BLOCK_GROUP_LIST = 30, TYPE_NEW_LUNCH = 31;
-		public const int TYPE_EMPLOY = 32, TYPE_REQUEST_ENTRY = 33, TYPE_CROP_LIST = 34, TYPE_TOKUSANHIN_LIST = 35;
-		public const int TYPE_INVEST_LIST = 36, TYPE_CREATE_ITEM_LIST = 37, TYPE_TOUR_RESULT = 38, TYPE_REQUEST_INFO = 39;
-		public const int TYPE_CROP_INFO = 42, TYPE_ITEM_MENU = 43, TYPE_CONTEST_LIST = 44, TYPE_CONTEST_PREPARE = 45;
-		public const int TYPE_IMPROVEMENT_CROP_LIST = 46, TYPE_IMPROVEMENT_CONFIG = 47, TYPE_EQUIP_RESIDENT_LIST = 48, TYPE_EQUIPMENT_LIST = 49;
-		public const int TYPE_EVENT_LOG = 50, TYPE_FACTORY_INFO = 51, TYPE_HIDDEN_PLACE_INFO = 52, TYPE_NOTES = 53, TYPE_PRESENT = 54;
-		public const int TYPE_TO_CONTEST = 55, TYPE_USE_ELEMENT_CHIPMODEL_INFO = 56, TYPE_USE_TEMPORARY_ITEM_RESIDENT = 57;
-		public const int TYPE_CROP_RANK_UP = 58, TYPE_WEATHER = 64;
+		public const int TYPE_BUILD_INFO = 20, TYPE_PURCHASE_LICENSE_LIST = 21, TYPE_REQUEST_LIST = 24, TYPE_COMBINATION_DETAIL = 28;
+		public const int TYPE_RESIDENT_LIST = 29, TYPE_EMPLOY = 32, TYPE_TOKUSANHIN_LIST = 35, TYPE_INVEST_LIST = 36;
+		public const int TYPE_CREATE_ITEM_LIST = 37, TYPE_REQUEST_INFO = 39, TYPE_CROP_INFO = 42, TYPE_ITEM_MENU = 43;
+		public const int TYPE_CONTEST_LIST = 44, TYPE_IMPROVEMENT_CROP_LIST = 46, TYPE_USE_ELEMENT_CHIPMODEL_INFO = 56;
 		public const int POINT_DIV_QUANTITY = 100;
-		public const int RACE_W = 200;
 		public const int CONFIG_QUALITY = 0, CONFIG_SPEED = 1, CONFIG_BGM = 2, CONFIG_SE = 3, CONFIG_ORIENTATION = 4;
 		public static readonly string[] CONFIG_NAMES = { "画質", "速度", "BGM", "SE", "画面回転" };
 		public static readonly string[][] CONFIG_VALUE_NAMES = {
@@ -107,7 +100,7 @@ namespace form {
 					for(int i = 0; i < apdat_.chipModels_.Length; i++) {
 						ChipModel mo = apdat_.chipModels_[i];
 						if(mo == null || mo.state_ != 1 || mo.category_ != c) continue;
-						v.AddElement(new int[] { mo.Check(TYPE_WEATHER) ? apdat_.haveChipModels_[mo.id_] : 0, i });
+						v.AddElement(new int[] { mo.Check(64) ? apdat_.haveChipModels_[mo.id_] : 0, i });
 					}
 					buildList_[c] = new int[v.Size()][];
 					for(int i = 0; i < v.Size(); i++) buildList_[c][i] = (int[]) v.ElementAt(i);
@@ -156,7 +149,7 @@ namespace form {
 			return null;
 		}
 		public void DrawMenu(Graphics g, int mode) {
-			int w = mode == 0 ? TYPE_WEATHER : 96;
+			int w = mode == 0 ? 64 : 96;
 			apdat_.DrawBox(g, x_, y_, x_ + w, y_ + 22 * menuIds_.Length + 2);
 			for(int i = 0; i < menuIds_.Length; i++) {
 				if(i == select_) {
