@@ -142,7 +142,7 @@ namespace form {
           int gameWidth = main.AppData.ClampMin(view_.GetGameWidth(), 240 + view_.GetSideSoftWidth() * 2);
           int sideSoftWidthLt = view_.GetSideSoftWidth();
           int wWidth = gameWidth - sideSoftWidthLt * 2 - (sideSoftWidthLt > 0 ? 2 : 0);
-          int wLeft = sideSoftWidthLt + (sideSoftWidthLt > 0 ? 0 : 0);
+          int wLeft = sideSoftWidthLt;
           int wRight = gameWidth - sideSoftWidthLt;
 
           int wWidthLt = wWidth;
@@ -739,10 +739,10 @@ namespace form {
           , wnd[WNDRET_TOP] + 39 + 82);
         // スクロールバー
         int scrollbarWidth = 0;
-        int max_ = 4;
+        int max = 4;
         int num = ary1_.Size();
         int height = bottom - top - 3;
-        surface.GameView.AddTouch(g, 12, right + 1, top + 1, 3, height + scrollbarWidth, 262144, bririlin.unity.surface.TouchOption.Create(new int[] { num, max_, 131072 }));
+        surface.GameView.AddTouch(g, 12, right + 1, top + 1, 3, height + scrollbarWidth, 262144, bririlin.unity.surface.TouchOption.Create(new int[] { num, max, 131072 }));
         int x = left + 4;
         int textLeft = left + 4 + 20;
         int textRight = right - 10;
@@ -811,12 +811,12 @@ namespace form {
         g.DrawString(LT("累計出荷金額"), left + 5 + 6, wnd[WNDRET_TOP] + 20);
         apdat_.DrawNumConnmaImage(g, 20, string.Empty,
           apdat_.save_.lngs[1], main.AppData.NUM_YEN,
-          right - (10), wnd[WNDRET_TOP] + 21, 0, 4);
+          right - 10, wnd[WNDRET_TOP] + 21, 0, 4);
         g.SetColor(main.AppData.COLOR_BLACK);
         g.DrawString(LT("累計収穫量"), left + 5 + 6, wnd[WNDRET_TOP] + 20 + 16);
         apdat_.DrawNumConnmaImage(g, 20, string.Empty,
           apdat_.save_.lngs[4], main.AppData.NUM_KO,
-          right - (10), wnd[WNDRET_TOP] + 21 + 16, 0, 4);
+          right - 10, wnd[WNDRET_TOP] + 21 + 16, 0, 4);
         main.AppData.FillRect3(g, wnd[WNDRET_LEFT] + 25, wnd[WNDRET_TOP] + 4, 172, 19
      , bririlin.unity.ui.Graphics.GetColorOfRGB(246, 254, 252)
      , bririlin.unity.ui.Graphics.GetColorOfRGB(48, 164, 132)

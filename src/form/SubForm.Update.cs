@@ -36,7 +36,6 @@ namespace form {
 			// opens the site when index 0 is confirmed.
 			if(type_ == 1 || type_ == 12) {
 				if(dialog_ != null) {
-					int dialogResult = dialog_.result_;
 					dialog_ = null;
 				}
 				if(canvas_.CheckKeyRepeat(262144)) {
@@ -68,7 +67,6 @@ namespace form {
 				int[] menu = FrameMenu();
 				if(menu != null) {
 					int menuId = menu[0];
-					int menuIndex = menu[1];
 					if(menuId == 10) {
 						if(!apdat_.CheckAlreadyEvent(40)) {
 							apdat_.ExecEvent(40, null, null);
@@ -114,7 +112,6 @@ namespace form {
 				int[] menu = FrameMenu();
 				if(menu != null) {
 					int menuId = menu[0];
-					int menuIndex = menu[1];
 					if(menuId == 15) {
 						Vector itemList = apdat_.GetItemListMenu();
 						// An empty item list runs an event in place of opening the list form.
@@ -146,7 +143,6 @@ namespace form {
 				int[] menu = FrameMenu();
 				if(menu != null) {
 					int menuId = menu[0];
-					int menuIndex = menu[1];
 					if(menuId == 18) {
 						if(apdat_.contestOperation_ != null) {
 							apdat_.ExecEvent(138, null, null);
@@ -183,7 +179,6 @@ namespace form {
 				int[] menu = FrameMenu();
 				if(menu != null) {
 					int menuId = menu[0];
-					int menuIndex = menu[1];
 					if(menuId == 13) {
 						Push(new SubForm(16));
 					} else if(menuId == 23) {
@@ -191,7 +186,6 @@ namespace form {
 					} else if(menuId == 14) {
 						Push(new SubForm(TYPE_RESIDENT_LIST));
 					} else if(menuId == 21) {
-						int canWrite = 0x01;
 						// If the index in save slot 21 has reached the
 						// last bible entry, a dialog is shown instead of the form.
 						if(apdat_.save_.ints[21] >= apdat_.bibleData_.Length - 1) {
@@ -226,7 +220,6 @@ namespace form {
 				int[] menu = FrameMenu();
 				if(menu != null) {
 					int menuId = menu[0];
-					int menuIndex = menu[1];
 					if(menuId == 1) {
 						Push(new SubForm(8));
 					} else if(menuId == 2) {
@@ -275,7 +268,6 @@ namespace form {
 				int[] menu = FrameMenu();
 				if(menu != null) {
 					int menuId = menu[0];
-					int menuIndex = menu[1];
 					// result_ 0, 1 and 2 tell the caller which entry was chosen; 1 and 2 overwrite
 					// or erase the save, so they are confirmed with a dialog first, and confirming
 					// it pops this form with that result_.
@@ -693,8 +685,6 @@ namespace form {
 				int step = 3;
 				// Input is ignored for the first 3 frames after the form opens.
 				if(frame_ >= step) {
-					int tmpBuildCategory = buildCategory_;
-					int tmpSelect = select_;
 					int moveCategory = 0x00;
 					int maxCategory = 5;
 					// The grid has two columns. maxCategory is the last index, at least 5 and
