@@ -8,7 +8,7 @@ using static Harness;
 
 public class MenuTests {
 	[Fact]
-	public void J2_MainMenuShowsHudAndOpensEntries() {
+	public void MainMenuShowsHudAndOpensEntries() {
 		using Harness h = new Harness();
 		h.NewGame();
 		h.MainMenu();
@@ -61,7 +61,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J3_ItemMenuOpensItsScreens() {
+	public void ItemMenuOpensItsScreens() {
 		using Harness h = new Harness();
 		h.NewGame();
 		int[] types = { SubForm.TYPE_CREATE_ITEM_LIST, SubForm.TYPE_PURCHASE_LICENSE_LIST, SubForm.TYPE_TOKUSANHIN_LIST };
@@ -93,7 +93,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J4_ManagementMenuOpensListsOrTalks() {
+	public void ManagementMenuOpensListsOrTalks() {
 		using Harness h = new Harness();
 		h.NewGame();
 		int[] types = { SubForm.TYPE_CONTEST_LIST, SubForm.TYPE_IMPROVEMENT_CROP_LIST, SubForm.TYPE_REQUEST_LIST };
@@ -118,7 +118,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J5_InfoMenuOpensListsOrBibleDialog() {
+	public void InfoMenuOpensListsOrBibleDialog() {
 		using Harness h = new Harness();
 		h.NewGame();
 		int[] types = { 16, 19, SubForm.TYPE_RESIDENT_LIST, 60, SubForm.TYPE_COMBINATION_DETAIL };
@@ -146,7 +146,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J6_SystemMenuEntries() {
+	public void SystemMenuEntries() {
 		using Harness h = new Harness();
 		h.NewGame();
 		h.MainMenu();
@@ -176,7 +176,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J7_DialogsSetResultAndClose() {
+	public void DialogsSetResultAndClose() {
 		using Harness h = new Harness();
 		h.NewGame();
 		h.MainMenu();
@@ -206,7 +206,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J8_TalkTypesPagesAndFollowsItsChain() {
+	public void TalkTypesPagesAndFollowsItsChain() {
 		using Harness h = new Harness();
 		h.NewGame();
 		h.Data.save_.ints[8] = 2;
@@ -225,7 +225,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void J9_EventTurnsPagesOnlyAfter17Frames() {
+	public void EventTurnsPagesOnlyAfter17Frames() {
 		using Harness h = new Harness();
 		h.NewGame();
 		h.MainMenu();

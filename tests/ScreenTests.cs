@@ -30,7 +30,7 @@ public class ScreenTests {
 	}
 
 	[Fact]
-	public void J10_SettingsChangeAndAreSavedToTheSystemSave() {
+	public void SettingsChangeAndAreSavedToTheSystemSave() {
 		using Harness h = new Harness();
 		h.NewGame();
 		SystemMenu(h, 1);
@@ -48,7 +48,7 @@ public class ScreenTests {
 	}
 
 	[Fact]
-	public void J11_ManualTurnsPagesAndWalksOnTheLast() {
+	public void ManualTurnsPagesAndWalksOnTheLast() {
 		using Harness h = new Harness();
 		h.NewGame();
 		SystemMenu(h, 2);
@@ -70,7 +70,7 @@ public class ScreenTests {
 	}
 
 	[Fact]
-	public void J12_SaveScreenWritesTheSave() {
+	public void SaveScreenWritesTheSave() {
 		using Harness h = new Harness();
 		h.NewGame();
 		SystemMenu(h, 0);
@@ -94,7 +94,7 @@ public class ScreenTests {
 	}
 
 	[Fact]
-	public void J13_LetterShowsThePlayersNameAndPages() {
+	public void LetterShowsThePlayersNameAndPages() {
 		using Harness h = new Harness();
 		h.Key(OK, OK);
 		h.Wait(1);
@@ -110,7 +110,7 @@ public class ScreenTests {
 	}
 
 	[Fact]
-	public void J14_TimedFormClosesAfterItsFrames() {
+	public void TimedFormClosesAfterItsFrames() {
 		using Harness h = new Harness();
 		h.NewGame();
 		// The term is 24 weeks of 20 frames; the wait opens with 30 frames.
@@ -125,7 +125,7 @@ public class ScreenTests {
 	}
 
 	[Fact]
-	public void J15_ScoreSummaryScrollsThenBeatsTheHighScore() {
+	public void ScoreSummaryScrollsThenBeatsTheHighScore() {
 		using Harness h = new Harness();
 		h.NewGame();
 		h.Wait(510);
@@ -181,7 +181,7 @@ public class ScreenTests {
 	}
 
 	[Fact]
-	public void J16_CatalogueBuildsShowsInfoAndClearsNewFlags() {
+	public void CatalogueBuildsShowsInfoAndClearsNewFlags() {
 		using Harness h = new Harness();
 		h.NewGame();
 		Catalogue(h, true);
@@ -284,7 +284,7 @@ public class ScreenTests {
 	}
 
 	[Fact]
-	public void J17_BuildingInfoOffersItsActions() {
+	public void BuildingInfoOffersItsActions() {
 		using Harness h = new Harness();
 		h.NewGame();
 		// The house with its resident: catch or move.

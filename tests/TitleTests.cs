@@ -4,7 +4,7 @@ using static Harness;
 
 public class TitleTests {
 	[Fact]
-	public void J1_TitleMenuStartsLoadsAndErases() {
+	public void TitleMenuStartsLoadsAndErases() {
 		using Harness h = new Harness();
 		h.Key(OK);
 		Assert.True(h.Shows("つづきから") && h.Shows("はじめから") && h.Shows("データ消去"));
