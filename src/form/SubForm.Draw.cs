@@ -398,9 +398,9 @@ namespace form {
                 idx2 = pos2[pos2.Length - 1];
               }
             }
-            resEvents_[eventId].seb[0 + 1].DrawFrame(
+            resEvents_[eventId].seb[1].DrawFrame(
               g, 30 + 90, y + 81 + idx1 + 2, resEvents_[eventId].img, 0, 0);
-            resEvents_[eventId].seb[0 + 1].DrawFrame(
+            resEvents_[eventId].seb[1].DrawFrame(
               g, 30 + 90, y + 81 + idx2 + 2, resEvents_[eventId].img, 0, 1);
             eventAnim_[nn]++;
           }

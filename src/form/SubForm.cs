@@ -92,7 +92,7 @@ namespace form {
 			} else if(type == 15) {
 				buildList_ = new int[3][][];
 				for(int c = 0; c < 3; c++) {
-					java.util.Vector v = new java.util.Vector();
+					Vector v = new Vector();
 					if(c == 0) {
 						v.AddElement(new int[] { -1, 0 });
 						v.AddElement(new int[] { -2, 0 });
