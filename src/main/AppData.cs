@@ -80,7 +80,7 @@ namespace main {
 		}
 		/// <summary>Sets up a new game from the records of game.txt.</summary>
 		public void NewGame() {
-			List<object>[] lists = new List<object>[12];
+			List<object>[] lists = new List<object>[10];
 			for(int i = 0; i < lists.Length; i++) lists[i] = new List<object>();
 			save_ = new Property();
 			humans_ = new Vector();
@@ -94,9 +94,7 @@ namespace main {
 				for(int i = 1; i < f.Length; i++) int.TryParse(f[i], out n[i]);
 				switch(f[0]) {
 				case "model":
-					ChipModel mo = new ChipModel { id_ = n[1], name_ = f[2], category_ = n[3], type_ = n[4], price_ = n[5], flag_ = n[6], crop_ = n[7], company_ = n[8], popular_ = n[10], appeal_ = n[11], chipItems_ = Ints(f[12]) };
-					mo.frame_ = n[9];
-					lists[0].Add(mo);
+					lists[0].Add(new ChipModel { id_ = n[1], name_ = f[2], category_ = n[3], type_ = n[4], price_ = n[5], flag_ = n[6], crop_ = n[7], company_ = n[8], frame_ = n[9], popular_ = n[10], appeal_ = n[11], chipItems_ = Ints(f[12]) });
 					break;
 				case "crop": lists[1].Add(new CropData { id_ = n[1], name_ = f[2] }); break;
 				case "chara": lists[2].Add(new Character { id_ = n[1], name_ = f[2], flag_ = n[3], talk_ = n[4], height_ = n[5] }); break;
