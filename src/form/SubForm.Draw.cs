@@ -347,7 +347,7 @@ namespace form {
         int y = 37;
         resEvents_[eventId].seb[0].DrawFrame(
             g, 30, y + 2, resEvents_[eventId].img, 0, -1);
-        g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(84, 84, 255));
+        g.SetColor(main.AppData.COLOR_EVENT_RECT);
         g.DrawRect(29, y + 1, 181, 81);
         frame_++;
         int nn = frame_ * 3;
@@ -437,7 +437,7 @@ namespace form {
           }
 
           if (select_ == ii) {
-            g.SetColor(159, 189, 255);
+            g.SetColor(main.AppData.COLOR_SELECT);
             if (MyFormBase.Jp()) {
               g.FillRect(left - 1, y - 1, nameWidth + 2, 14);
             } else {
@@ -501,7 +501,7 @@ namespace form {
                 if (CONFIG_VALUE_NAMES[ii].Length == 3) {
                   checkWidth = 24;
                 }
-                g.SetColor(159, 189, 255);
+                g.SetColor(main.AppData.COLOR_SELECT);
                 g.FillRect(tr[0] + (tr[1] - tr[0]) / 2 - (checkWidth + 4) / 2 - 1,
                   y - 1, checkWidth + 4 + 2, 14);
               }
@@ -572,7 +572,7 @@ namespace form {
           g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(30, 30, 30));
           g.DrawString(LT("ゲームの動作速度を変更します"),
                        wnd[WNDRET_BOX_LEFT] + 15, y, 17);
-          g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(200, 0, 0));
+          g.SetColor(main.AppData.COLOR_RED);
           g.DrawString(LT("ｹﾞｰﾑをｸﾘｱすると変更できます"),
                        wnd[WNDRET_BOX_LEFT] + 15, y + 18);
         } else if (select_ == CONFIG_BGM || select_ == CONFIG_SE) {
@@ -583,7 +583,7 @@ namespace form {
                        wnd[WNDRET_BOX_LEFT] + 15, y + 18, 17);
         } else if (select_ == CONFIG_ORIENTATION) {
           if (GameDefines.ADMOB_ENABLE && bririlin.common.cfg.Config.TRIAL_VERSION) {
-             g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(200, 0, 0));
+             g.SetColor(main.AppData.COLOR_RED);
              g.DrawString(LT("横画面モードは"),
                           wnd[WNDRET_BOX_LEFT] + 15, y, 17);
              g.DrawString(LT("正式版でご利用頂けます!!"),
@@ -1063,7 +1063,7 @@ namespace form {
           if (price != -1) {
             g.SetColor(main.AppData.COLOR_WHITE);
             if (price > apdat_.save_.lngs[0]) {
-              g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(200, 0, 0));
+              g.SetColor(main.AppData.COLOR_RED);
             }
             g.DrawString(LF("10,,"), YEN(price), footerLeft + wnfWidthLt - 8, priceY - configData_[type_][2]
               , 4);
